@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Distance toggle for objects without their own renderer: it switches the active state of the
+/// direct children, not of deeper descendants on their own.
+/// </summary>
+public class LODRecursive : MonoBehaviour
+{
+	public float dist_near = 0.0f;
+	public float dist_far = 300.0f;
+	public bool show_distance = false;
+
+	private float dist_near_quad;
+	private float dist_far_quad;
+	private bool last_frame_status;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		// 0 - niedrig -> also die häufigkeit verdoppeln
+		// 1 - mittel
+		// 2 - hoch -> also die häufigkeit halbieren
+		
+		if (GameGlobals.object_detail == 0) {
+			// Overwritten by the squared-limit assignments below, so object_detail does not change
+			// the result.
+			dist_near_quad *= 2.0f;
+			dist_far_quad *= 2.0f;
+		} else {
+			if (GameGlobals.object_detail == 2) {
+				dist_near_quad /= 2.0f;
+				dist_far_quad /= 2.0f;
+			}
+		}
+		
+		// Starts as visible, so the first frame out of range deactivates the children once.
+		last_frame_status = true;
+		dist_near_quad = dist_near * dist_near;
+		dist_far_quad = dist_far * dist_far;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		float obj_xpos = gameObject.transform.position.x;
+		float obj_zpos = gameObject.transform.position.z;
+		
+		float distance = (obj_xpos - GameGlobals.viewport_xpos) * (obj_xpos - GameGlobals.viewport_xpos) 
+                       + (obj_zpos - GameGlobals.viewport_zpos) * (obj_zpos - GameGlobals.viewport_zpos);
+
+        if (show_distance == true)
+        {
+            Debug.Log("distance:" + Mathf.Sqrt(distance));
+        }
+
+        if (distance >= dist_near_quad && distance < dist_far_quad)
+        {
+            if (last_frame_status == false)
+            {
+                foreach (Transform child in transform)
+                {
+                    child.gameObject.active = true;
+                }
+
+                last_frame_status = true;
+            }
+        }
+        else
+        {
+            if (last_frame_status == true)
+            {
+                foreach (Transform child in transform)
+                {
+                    child.gameObject.active = false;
+                }
+
+                last_frame_status = false;
+            }
+        }
+    }
+}
