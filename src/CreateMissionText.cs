@@ -28,7 +28,7 @@ public class CreateMissionText : MonoBehaviour {
 		// Chooses the addressed unit from today's player vehicle. Any vehicle value not listed
 		// here gets MISSION_FLORIAN_11.
 		string _florian_x = "";
-		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.HLF20_F01)
+		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01)
 		{
 			_florian_x = "MISSION_FLORIAN_1";
 		}
@@ -225,7 +225,7 @@ public class CreateMissionText : MonoBehaviour {
 		// Same unit mapping as the other methods, so change every copy together when adding a
 		// vehicle.
 		string _florian_x = "";
-		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.HLF20_F01)
+		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01)
 		{
 			_florian_x = "MISSION_FLORIAN_1";
 		}
@@ -432,7 +432,7 @@ public class CreateMissionText : MonoBehaviour {
 		message_display = GameObject.Find("Main").GetComponent<MessageDisplay>();
 		
 		string _florian_x = "";
-		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.HLF20_F01)
+		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01)
 		{
 			_florian_x = "MISSION_FLORIAN_1";
 		}
@@ -567,7 +567,7 @@ public class CreateMissionText : MonoBehaviour {
 		message_display = GameObject.Find("Main").GetComponent<MessageDisplay>();
 		
 		string _florian_x = "";
-		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.HLF20_F01)
+		if(GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01)
 		{
 			_florian_x = "MISSION_FLORIAN_1";
 		}

@@ -1449,8 +1449,8 @@ public class FireSystem : MonoBehaviour
                 water_zpos[i] += Time.deltaTime * water_zspeed[i];
                 // Gravity for droplets is 4.5 units per second squared.
                 water_yspeed[i] -= Time.deltaTime * 4.5f;
-                // Wind affects droplets only when player_using is FS.
-                if (GameGlobals.player_using == GameGlobals.Player_Using.FS)
+                // Wind affects droplets only when player_using is FIRE_HOSE.
+                if (GameGlobals.player_using == GameGlobals.PLAYER_USING.FIRE_HOSE)
                 {
                     water_xpos[i] += Time.deltaTime * wind_xdir_temp;
                     water_zpos[i] += Time.deltaTime * wind_zdir_temp;
@@ -1579,12 +1579,12 @@ public class FireSystem : MonoBehaviour
             {
                 GameObject akt_check_vehicle;
                 //Vehicle Spieler Distance Check
-                if (GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.ELW_F01)
+                if (GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01)
                 {
                     akt_check_vehicle = florian_01;
                 }
                 else
-                    if (GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.ELW_F02)
+                    if (GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F02)
                     {
                         akt_check_vehicle = florian_02;
                     }

@@ -9,7 +9,7 @@ public partial class MainCode : MonoBehaviour
 		// Each branch fills GameGlobals.ai_character_list from slot 0 and sets ai_character_count,
 		// so later code can loop over 0..count-1. Training uses a single group of seven: the chief
 		// in slot 0 and colleagues 1 to 6 in slots 1 to 6.
-		if( GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.AUSBILDUNG )
+		if( GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.TUTORIAL1_INIT )
 		{
 			character = AI_Characters.transform.Find( "Tutorial1" ).gameObject;
 			character.SetActiveRecursively( true );

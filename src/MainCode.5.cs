@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MainCode : MonoBehaviour {
+public partial class MainCode : MonoBehaviour {
 	
 	/// <summary>
 	/// Runs once per call against the main camera position. It decides which vehicle may be entered

@@ -86,7 +86,7 @@ public partial class MainCode : MonoBehaviour
 			
 			// The game start runs once. It hides the dashboards, puts the player on foot and locks
 			// interaction and mode changes until the tutorial opens them again.
-			if(GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.SPIELSTART)
+			if(GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.TUTORIAL1_INIT)
 			{
 				amaturenbrett_std_buttons.SetActiveRecursively(false);
 				amaturenbrett_cobra_buttons.SetActiveRecursively(false);

@@ -488,7 +488,7 @@ public class MainMenu : MonoBehaviour {
 		GUIStyle buttonMainMenu = guiSkin.FindStyle("button_main_menu");
 		
 		// Background
-		if (m_settings.Language == (int)TextManager.LANGUAGE.GERMAN)
+		if (m_settings.Language == TextManager.LANGUAGE_DE)
 		{
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, MainMenu.GUI_WIDTH, MainMenu.GUI_HEIGHT), textureBgMainDE, ScaleMode.ScaleAndCrop);
 		}
@@ -537,7 +537,7 @@ public class MainMenu : MonoBehaviour {
 	
 	private void DrawMenuNewGameSkipTutorial()
 	{
-		if (m_settings.Language == (int)TextManager.LANGUAGE.GERMAN)
+		if (m_settings.Language == TextManager.LANGUAGE_DE)
 		{
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, MainMenu.GUI_WIDTH, MainMenu.GUI_HEIGHT), textureBgMainDE, ScaleMode.ScaleAndCrop);
 		}
@@ -692,7 +692,7 @@ public class MainMenu : MonoBehaviour {
 		GUIStyle filelistButtonStyle = guiSkin.FindStyle("filelist_button");
 		
 		// Background
-		if (m_settings.Language == (int)TextManager.LANGUAGE.GERMAN)
+		if (m_settings.Language == TextManager.LANGUAGE_DE)
 		{
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, MainMenu.GUI_WIDTH, MainMenu.GUI_HEIGHT), textureBgMainDE, ScaleMode.ScaleAndCrop);
 		}
@@ -793,7 +793,7 @@ public class MainMenu : MonoBehaviour {
 	
 	private void DrawMenuLoadGameError()
 	{
-		if (m_settings.Language == (int)TextManager.LANGUAGE.GERMAN)
+		if (m_settings.Language == TextManager.LANGUAGE_DE)
 		{
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, MainMenu.GUI_WIDTH, MainMenu.GUI_HEIGHT), textureBgMainDE, ScaleMode.ScaleAndCrop);
 		}
@@ -818,7 +818,7 @@ public class MainMenu : MonoBehaviour {
 	
 	private void DrawMenuLoadGameConfirm()
 	{
-		if (m_settings.Language == (int)TextManager.LANGUAGE.GERMAN)
+		if (m_settings.Language == TextManager.LANGUAGE_DE)
 		{
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, MainMenu.GUI_WIDTH, MainMenu.GUI_HEIGHT), textureBgMainDE, ScaleMode.ScaleAndCrop);
 		}
@@ -858,7 +858,7 @@ public class MainMenu : MonoBehaviour {
 	
 	private void DrawMenuLoadGameConfirmDelete()
 	{
-		if (m_settings.Language == (int)TextManager.LANGUAGE.GERMAN)
+		if (m_settings.Language == TextManager.LANGUAGE_DE)
 		{
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, MainMenu.GUI_WIDTH, MainMenu.GUI_HEIGHT), textureBgMainDE, ScaleMode.ScaleAndCrop);
 		}

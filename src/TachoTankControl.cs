@@ -82,7 +82,7 @@ public class TachoTankControl : MonoBehaviour {
 		//Aktives Fahrzeug zeigen
 		if(GameGlobals.player_mode==GameGlobals.Player_Mode.FAHRZEUG_INSIDE | GameGlobals.player_mode==GameGlobals.Player_Mode.FAHRZEUG_OUTSIDE)
 		{
-			if(GameGlobals.active_vehicle==GameGlobals.Active_Vehicle.EINSATZLEITUNG_F1)
+			if(GameGlobals.active_vehicle==GameGlobals.Active_Vehicle.EINSATZLEITUNG_F01)
 			{
 				// A fuel fraction of 0..1; a max of 0 gives a non-finite angle.
 				parameter = GameGlobals.florian1_tankstand/GameGlobals.florian1_tankstand_max; 
