@@ -226,8 +226,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        internal readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         public Color color
         {
