@@ -25,9 +25,11 @@ public class LOD : MonoBehaviour
 		// 1 - mittel
 		// 2 - hoch -> also die häufigkeit halbieren
 
+		// Squared limits let Update compare against squared distance without a square root, e.g. a
+		// far limit of 200 becomes 40000.
+		dist_near_quad = dist_near * dist_near;
+		dist_far_quad = dist_far * dist_far;
 		if (GameGlobals.object_detail == 0) {
-			// These scale the squared distances, but they are overwritten by the assignments at
-			// the end of Start, so object_detail has no effect here.
 			dist_near_quad *= 2.0f;
 			dist_far_quad *= 2.0f;
 		} else {
@@ -44,10 +46,6 @@ public class LOD : MonoBehaviour
         obj_xpos = bounding_box.center.x;
 		obj_zpos = bounding_box.center.z;
 		last_frame_status = true;
-		// Squared limits let Update compare against squared distance without a square root, e.g. a
-		// far limit of 200 becomes 40000.
-		dist_near_quad = dist_near * dist_near;
-		dist_far_quad = dist_far * dist_far;
     }
 	
 	// Update is called once per frame

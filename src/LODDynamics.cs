@@ -22,9 +22,9 @@ public class LODDynamics : MonoBehaviour
 		// 1 - mittel
 		// 2 - hoch -> also die häufigkeit halbieren
 		
+		dist_near_quad = dist_near * dist_near;
+		dist_far_quad = dist_far * dist_far;
 		if (GameGlobals.object_detail == 0) {
-			// Overwritten by the squared-limit assignments below, so object_detail does not change
-			// the result.
 			dist_near_quad *= 2.0f;
 			dist_far_quad *= 2.0f;
 		} else {
@@ -37,8 +37,6 @@ public class LODDynamics : MonoBehaviour
         obj_renderer = GetComponent<Renderer>();
 
         last_frame_status = true;
-		dist_near_quad = dist_near * dist_near;
-		dist_far_quad = dist_far * dist_far;
 	}
 	
 	// Update is called once per frame

@@ -21,9 +21,9 @@ public class LODRecursive : MonoBehaviour
 		// 1 - mittel
 		// 2 - hoch -> also die häufigkeit halbieren
 		
+		dist_near_quad = dist_near * dist_near;
+		dist_far_quad = dist_far * dist_far;
 		if (GameGlobals.object_detail == 0) {
-			// Overwritten by the squared-limit assignments below, so object_detail does not change
-			// the result.
 			dist_near_quad *= 2.0f;
 			dist_far_quad *= 2.0f;
 		} else {
@@ -35,8 +35,6 @@ public class LODRecursive : MonoBehaviour
 		
 		// Starts as visible, so the first frame out of range deactivates the children once.
 		last_frame_status = true;
-		dist_near_quad = dist_near * dist_near;
-		dist_far_quad = dist_far * dist_far;
 	}
 	
 	// Update is called once per frame
