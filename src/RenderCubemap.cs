@@ -43,11 +43,10 @@ public class RenderCubemap : MonoBehaviour
         temp_trans = player_vehicles.transform.Find("TLF_Florian6/body_main/camera_pos_cubemap_cam");
         vehicle_tlf_florian_06 = temp_trans.gameObject;
 
-        // All three of these fields are read from the same child path.
-        temp_trans = player_vehicles.transform.Find("Panther_Florian11/body_main/camera_pos_cubemap_cam");
+        temp_trans = player_vehicles.transform.Find("Panther_Florian9/body_main/camera_pos_cubemap_cam");
         vehicle_panther_florian_09 = temp_trans.gameObject;
 
-        temp_trans = player_vehicles.transform.Find("Panther_Florian11/body_main/camera_pos_cubemap_cam");
+        temp_trans = player_vehicles.transform.Find("Panther_Florian10/body_main/camera_pos_cubemap_cam");
         vehicle_panther_florian_10 = temp_trans.gameObject;
 
         temp_trans = player_vehicles.transform.Find("Panther_Florian11/body_main/camera_pos_cubemap_cam");
