@@ -1358,11 +1358,11 @@ public class MainMenu : MonoBehaviour {
 			bool switchVideoMode = index1 != index2;
 
 			m_settings.Restore();
-			m_settings.Save();
 
 			// Restore resets all settings, including CanSkipTutorial. The value captured at Start
-			// is put back so a reset never re-locks or unlocks the skip-tutorial option.
+			// is put back before saving, so a reset never re-locks or unlocks the skip-tutorial option.
 			m_settings.CanSkipTutorial = GameGlobals.skip_tutorial_enabled;
+			m_settings.Save();
 		
 			if (!Application.isEditor) {
 				if (switchVideoMode)
