@@ -1,32 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection.Emit;
 using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
 public class MainMenuTests
 {
-    /// <summary>
-    /// Scene.Fresh, then GameGlobals' and MainMenu's statics re-initialized for real: on .NET 10
-    /// TypeInitializer.Invoke does not run an initializer that has already run, so it is called from IL.
-    /// Returns the fresh persistentDataPath (created).
-    /// </summary>
-    static string Fresh()
-    {
-        Scene.Fresh();
-        foreach (Type t in new[] { typeof(GameGlobals), typeof(MainMenu) })
-        {
-            DynamicMethod init = new DynamicMethod("init", null, null, t.Module, true);
-            ILGenerator il = init.GetILGenerator();
-            il.Emit(OpCodes.Call, t.TypeInitializer);
-            il.Emit(OpCodes.Ret);
-            init.Invoke(null, null);
-        }
-        return Application.persistentDataPath;
-    }
-
     /// <summary>Level 1 as the host loads it: MainMenu on a camera with a blank skin, textures and clips; then its fade-in.</summary>
     static void StartMenu()
     {
@@ -95,7 +75,7 @@ public class MainMenuTests
     [Fact]
     public void NewGameAsksAboutTheTutorialThenFadesAndLoadsTheAirportWithTheDetailSettings()
     {
-        Fresh();
+        Scene.Fresh();
         Settings.Instance.CanSkipTutorial = true;
         Settings.Instance.ObjectDetail = 0;
         Settings.Instance.RealtimeReflections = 2;
@@ -115,7 +95,7 @@ public class MainMenuTests
     [Fact]
     public void LoadGameReadsACheckedSaveIntoGameGlobalsAndRefusesABadOne()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         WriteSave(folder, "good.sav", 22);
         WriteSave(folder, "short.sav", 2);
         File.AppendAllText(WriteSave(folder, "bad.sav", 22), "x");
@@ -140,7 +120,7 @@ public class MainMenuTests
     [Fact]
     public void DayResultsShowTheShiftAndRankAndContinueLoadsTheNextShift()
     {
-        Fresh();
+        Scene.Fresh();
         StartMenu();
         GameGlobals.day_result = GameGlobals.DAY_RESULT.SCHICHT_BEENDET_ZAUNKONTROLLE_MANGELHAFT;
         GameGlobals.spieltage = 7;
@@ -163,7 +143,7 @@ public class MainMenuTests
     [Fact]
     public void SaveGameFromTheResultsWritesANamedCheckedFileThatLoadsBack()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         StartMenu();
         GameGlobals.score = 1234;
         GameGlobals.spieltage = 5;
@@ -189,7 +169,7 @@ public class MainMenuTests
         Click("ID_CANCEL");
         Assert.True(Shown(T("ID_QUIT")));
 
-        Fresh();
+        Scene.Fresh();
         Engine.PersistentDataPath = folder;
         StartMenu();
         Click("ID_LOAD_GAME");
@@ -201,7 +181,7 @@ public class MainMenuTests
     [Fact]
     public void DeleteRemovesASaveFromTheSaveListAndFromTheLoadListAfterConfirming()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         File.WriteAllText(Path.Combine(folder, "a.sav"), "a");
         File.WriteAllText(Path.Combine(folder, "b.sav"), "b");
         StartMenu();
@@ -228,7 +208,7 @@ public class MainMenuTests
     [Fact]
     public void OptionsOkSavesAndAppliesCancelRestoresAndResetKeepsTheSkipTutorialChoice()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         Settings.Instance.CanSkipTutorial = true;
         Settings.Instance.Save();
         StartMenu();
@@ -265,7 +245,7 @@ public class MainMenuTests
     [Fact]
     public void CreditsShowTheirTextsAndQuitEndsTheGameAfterTheFade()
     {
-        Fresh();
+        Scene.Fresh();
         StartMenu();
         Click("ID_CREDITS");
         for (int i = 1; i <= 10; i++) Assert.True(Shown(T("ID_CREDITS_" + i.ToString("00"))));

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -22,9 +23,17 @@ public static class Scene
         Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         foreach (Type t in new[] { typeof(Settings), typeof(TextManager) })
             t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // TypeInitializer.Invoke does not run an initializer that has already run, so it is called from IL.
         foreach (Type t in new[] { typeof(GameGlobals), typeof(MainMenu), typeof(CreateMissionText) })
-            t.TypeInitializer?.Invoke(null, null);
-        return Engine.PersistentDataPath;
+        {
+            if (t.TypeInitializer == null) continue;
+            DynamicMethod init = new DynamicMethod("init", null, null, t.Module, true);
+            ILGenerator il = init.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            init.Invoke(null, null);
+        }
+        return Application.persistentDataPath;
     }
 
     /// <summary>An object at a path of names ("a/b/c"), made where missing, with the given components.</summary>
