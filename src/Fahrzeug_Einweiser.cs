@@ -121,13 +121,7 @@ public class Fahrzeug_Einweiser : MonoBehaviour {
 		sound_counter_motor = 0.0f;
 	}
 	
-	/// <summary>
-	/// Input is disabled before the checks, so even a refused exit leaves the vehicle
-	/// uncontrollable while the player stays hidden.
-	/// </summary>
 	public bool fahrzeug_exit() {
-		inputEnabled = false;
-		
 		Vector3 pos = Vector3.zero;
 		Quaternion rot = Quaternion.identity;
 		
@@ -135,6 +129,7 @@ public class Fahrzeug_Einweiser : MonoBehaviour {
 		if (speed >= 5.0f) { return false; }
 
 		if (vehicle_exit_script.CheckExit(ref pos, ref rot)) {
+			inputEnabled = false;
 			first_person_controller.transform.position = pos;
 			first_person_controller.transform.rotation = rot;
 		

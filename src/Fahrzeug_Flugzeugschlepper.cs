@@ -113,13 +113,7 @@ public class Fahrzeug_Flugzeugschlepper : MonoBehaviour {
 		sound_counter_motor = 0.0f;
 	}
 	
-	/// <summary>
-	/// Input is switched off before the checks, so a refused exit still leaves the vehicle without
-	/// control.
-	/// </summary>
 	public bool fahrzeug_exit() {
-		inputEnabled = false;
-		
 		Vector3 pos = Vector3.zero;
 		Quaternion rot = Quaternion.identity;
 		
@@ -127,6 +121,7 @@ public class Fahrzeug_Flugzeugschlepper : MonoBehaviour {
 		if (speed >= 5.0f) { return false; }
 
 		if (vehicle_exit_script.CheckExit(ref pos, ref rot)) {
+			inputEnabled = false;
 			first_person_controller.transform.position = pos;
 			first_person_controller.transform.rotation = rot;
 		

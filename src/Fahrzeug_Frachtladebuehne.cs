@@ -141,14 +141,8 @@ public class Fahrzeug_Frachtladebuehne : MonoBehaviour {
 		sound_counter_motor = 0;
 	}
 	
-	/// <summary>
-	/// Input is switched off before the checks, so a failed exit still leaves the vehicle without
-	/// control while the caller treats the player as inside.
-	/// </summary>
 	public bool fahrzeug_exit()
 	{
-		inputEnabled = false;
-
 		Vector3 playerExitPos = Vector3.zero;
 		Quaternion playerExitRotation = Quaternion.identity;
 		
@@ -157,6 +151,7 @@ public class Fahrzeug_Frachtladebuehne : MonoBehaviour {
 		
 		if ( vehicle_exit_script.CheckExit(ref playerExitPos, ref playerExitRotation) )
 		{
+			inputEnabled = false;
 			first_person_controller.transform.position = playerExitPos;
 			first_person_controller.transform.rotation = playerExitRotation;
 			

@@ -137,12 +137,7 @@ public class Fahrzeug_FrachtladebuehneGross : MonoBehaviour {
 		sound_counter_motor = 0;
 	}
 	
-	/// <summary>
-	/// Input is disabled before the checks, so a refused exit leaves the vehicle uncontrolled.
-	/// </summary>
 	public bool fahrzeug_exit() {
-		inputEnabled = false;
-
 		Vector3 playerExitPos = Vector3.zero;
 		Quaternion playerExitRotation = Quaternion.identity;
 		
@@ -150,6 +145,7 @@ public class Fahrzeug_FrachtladebuehneGross : MonoBehaviour {
 		if ( speed >= 5 ) return false;
 		
 		if ( vehicle_exit_script.CheckExit(ref playerExitPos, ref playerExitRotation) ) {
+			inputEnabled = false;
 			first_person_controller.transform.position = playerExitPos;
 			first_person_controller.transform.rotation = playerExitRotation;
 			
