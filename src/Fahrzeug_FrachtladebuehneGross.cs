@@ -370,9 +370,8 @@ public class Fahrzeug_FrachtladebuehneGross : MonoBehaviour {
 		
 		achse2_reifen_links.Rotate( achse2_wheel_collider_links.rpm * refVelocity, 0, 0, Space.Self );
 		achse2_reifen_rechts.Rotate( achse2_wheel_collider_rechts.rpm * refVelocity, 0, 0, Space.Self );
-		// Axle 3 wheels spin using the axle 2 collider rpm.
-		achse3_reifen_links.Rotate( achse2_wheel_collider_links.rpm * refVelocity, 0, 0, Space.Self );
-		achse3_reifen_rechts.Rotate( achse2_wheel_collider_rechts.rpm * refVelocity, 0, 0, Space.Self );
+		achse3_reifen_links.Rotate( achse3_wheel_collider_links.rpm * refVelocity, 0, 0, Space.Self );
+		achse3_reifen_rechts.Rotate( achse3_wheel_collider_rechts.rpm * refVelocity, 0, 0, Space.Self );
 		
 		// Front wheels get an absolute rotation from body, steer and accumulated roll each frame
 		// so steering does not accumulate.

@@ -2101,8 +2101,8 @@ public class Fahrzeug_Panther : MonoBehaviour
         //radaufhängungsanimationen
         achse3_reifen_links.Rotate(achse3_wheel_collider_links.rpm * angle_temp, 0f, 0f, Space.Self);
         achse3_reifen_rechts.Rotate(achse3_wheel_collider_rechts.rpm * angle_temp, 0f, 0f, Space.Self);
-        achse4_reifen_links.Rotate(achse3_wheel_collider_links.rpm * angle_temp, 0f, 0f, Space.Self);
-        achse4_reifen_rechts.Rotate(achse3_wheel_collider_rechts.rpm * angle_temp, 0f, 0f, Space.Self);
+        achse4_reifen_links.Rotate(achse4_wheel_collider_links.rpm * angle_temp, 0f, 0f, Space.Self);
+        achse4_reifen_rechts.Rotate(achse4_wheel_collider_rechts.rpm * angle_temp, 0f, 0f, Space.Self);
 
         // The steered front wheels are rebuilt from the stored roll angle each frame instead of
         // using Rotate. This lets the steer yaw be applied cleanly on top of the roll without
