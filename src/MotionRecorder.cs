@@ -273,7 +273,7 @@ public class MotionRecorder : MonoBehaviour
 		else
 		{
 			GUI.Label(new Rect(10.0f, 20.0f, 380.0f, 20.0f),
-				"Recording. Press R to stop.");
+				"Recording. Press F12 to stop.");
 				
 			GUI.Label(new Rect(10.0f, 40.0f, 380.0f, 20.0f),
 				"Time: " + time.ToString("f2") + ", Keys: " + NumKeys);
