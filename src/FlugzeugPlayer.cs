@@ -179,6 +179,8 @@ public class FlugzeugPlayer : MonoBehaviour
             wheels[i].rotation      = key.wheelRotation[i];
 		}
 		
+		fahrwerk.position		= key.fahrwerkPosition;
+		fahrwerk.rotation		= key.fahrwerkRotation;
 	}
 
 	// -----------------------------------------------------------------------------
