@@ -90,7 +90,7 @@ public class Flugzeugstart : MonoBehaviour
                 GameGlobals.gleitwinkel_feuer_status_rollfeld_06 = GameGlobals.gleitwinkel_feuer_status_off;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_06 = GameGlobals.startbahn_endfeuer_status_start;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_24 = GameGlobals.startbahn_endfeuer_status_landung;
-                GameGlobals.unterflurfeuer_status_rollfeld_06 = GameGlobals.unterflurfeuer_lauflicht_active;
+                GameGlobals.unterflurfeuer_status_rollfeld_06 = GameGlobals.unterflurfeuer_status_lauflicht;
                 GameGlobals.unterflurfeuer_status_rollfeld_24 = GameGlobals.unterflurfeuer_status_on;
 				break;
 			}
@@ -109,7 +109,7 @@ public class Flugzeugstart : MonoBehaviour
                 GameGlobals.gleitwinkel_feuer_status_rollfeld_24 = GameGlobals.gleitwinkel_feuer_status_off;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_24 = GameGlobals.startbahn_endfeuer_status_start;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_06 = GameGlobals.startbahn_endfeuer_status_landung;
-                GameGlobals.unterflurfeuer_status_rollfeld_24 = GameGlobals.unterflurfeuer_lauflicht_active;
+                GameGlobals.unterflurfeuer_status_rollfeld_24 = GameGlobals.unterflurfeuer_status_lauflicht;
                 GameGlobals.unterflurfeuer_status_rollfeld_06 = GameGlobals.unterflurfeuer_status_on;
 				break;
 			}
@@ -128,7 +128,7 @@ public class Flugzeugstart : MonoBehaviour
                 GameGlobals.gleitwinkel_feuer_status_rollfeld_14l = GameGlobals.gleitwinkel_feuer_status_off;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_14l = GameGlobals.startbahn_endfeuer_status_start;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_32r = GameGlobals.startbahn_endfeuer_status_landung;
-                GameGlobals.unterflurfeuer_status_rollfeld_14l = GameGlobals.unterflurfeuer_lauflicht_active;
+                GameGlobals.unterflurfeuer_status_rollfeld_14l = GameGlobals.unterflurfeuer_status_lauflicht;
                 GameGlobals.unterflurfeuer_status_rollfeld_32r = GameGlobals.unterflurfeuer_status_on;
 				break;
 			}
@@ -147,7 +147,7 @@ public class Flugzeugstart : MonoBehaviour
                 GameGlobals.gleitwinkel_feuer_status_rollfeld_14r = GameGlobals.gleitwinkel_feuer_status_off;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_14r = GameGlobals.startbahn_endfeuer_status_start;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_32l = GameGlobals.startbahn_endfeuer_status_landung;
-                GameGlobals.unterflurfeuer_status_rollfeld_14r = GameGlobals.unterflurfeuer_lauflicht_active;
+                GameGlobals.unterflurfeuer_status_rollfeld_14r = GameGlobals.unterflurfeuer_status_lauflicht;
                 GameGlobals.unterflurfeuer_status_rollfeld_32l = GameGlobals.unterflurfeuer_status_on;
 				break;
 			}
@@ -166,7 +166,7 @@ public class Flugzeugstart : MonoBehaviour
                 GameGlobals.gleitwinkel_feuer_status_rollfeld_32l = GameGlobals.gleitwinkel_feuer_status_off;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_32l = GameGlobals.startbahn_endfeuer_status_start;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_14r = GameGlobals.startbahn_endfeuer_status_landung;
-                GameGlobals.unterflurfeuer_status_rollfeld_32l = GameGlobals.unterflurfeuer_lauflicht_active;
+                GameGlobals.unterflurfeuer_status_rollfeld_32l = GameGlobals.unterflurfeuer_status_lauflicht;
                 GameGlobals.unterflurfeuer_status_rollfeld_14r = GameGlobals.unterflurfeuer_status_on;
 				break;
 			}
@@ -186,7 +186,7 @@ public class Flugzeugstart : MonoBehaviour
                 GameGlobals.gleitwinkel_feuer_status_rollfeld_32r = GameGlobals.gleitwinkel_feuer_status_off;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_32r = GameGlobals.startbahn_endfeuer_status_start;
                 GameGlobals.startbahn_endfeuer_status_rollfeld_14l = GameGlobals.startbahn_endfeuer_status_landung;
-                GameGlobals.unterflurfeuer_status_rollfeld_32r = GameGlobals.unterflurfeuer_lauflicht_active;
+                GameGlobals.unterflurfeuer_status_rollfeld_32r = GameGlobals.unterflurfeuer_status_lauflicht;
                 GameGlobals.unterflurfeuer_status_rollfeld_14l = GameGlobals.unterflurfeuer_status_on;
 				break;
 			}
