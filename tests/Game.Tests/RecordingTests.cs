@@ -8,7 +8,7 @@ public class RecordingTests
     [Fact]
     public void VehicleRecorderSavesADriveThatVehiclePlayerReplaysLoopingOrClamped()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         Engine.ResourcesFolder = folder;
         Scene.Make("VisSky", typeof(VisSky));
         Scene.Make("Camera_Main");
@@ -69,7 +69,7 @@ public class RecordingTests
     [Fact]
     public void MotionRecorderRecordsAWalkThatMotionPlayerReplaysWithTheGaitAnimations()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         Engine.ResourcesFolder = folder;
         GameObject walker = Scene.Make("Walker", typeof(HackedThirdPersonController), typeof(Animation), typeof(MotionRecorder));
         HackedThirdPersonController controller = walker.GetComponent<HackedThirdPersonController>();
@@ -119,7 +119,7 @@ public class RecordingTests
     [Fact]
     public void AircraftRecordedWhileTaxiingIsReplayedAndThenTakesOffFromItsRunway()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         Engine.ResourcesFolder = folder;
         Scene.Make("First_Person_Controller");
         GameObject bae = Bae("BAE");
@@ -177,7 +177,7 @@ public class RecordingTests
     [Fact]
     public void AircraftEngineSoundCrossfadesAndRotorsSpinFasterAsItRolls()
     {
-        Fresh();
+        Scene.Fresh();
         Settings.Instance.SfxVolume = 0.5f;
         Scene.Make("Jet/body_main/rotor");
         GameObject jet = Scene.Make("Jet/body_main/sound_triebwerk", typeof(AudioSource), typeof(AudioSource)).transform.root.gameObject;
@@ -217,7 +217,7 @@ public class RecordingTests
     [Fact]
     public void F11NearTheWalkerEntersTheAircraftTheArrowKeysDriveItsWheelsAndF11LeavesBesideIt()
     {
-        Fresh();
+        Scene.Fresh();
         GameObject walker = Scene.Make("First_Person_Controller");
         walker.transform.position = new Vector3(3, 0, 0);
         GameObject bae = Bae("BAE");
@@ -253,7 +253,7 @@ public class RecordingTests
     [Fact]
     public void RootMotionCharacterTurnsWithADWalksWithWAndRunsWithShift()
     {
-        Fresh();
+        Scene.Fresh();
         GameObject zombie = Scene.Make("Zombie", typeof(Animation), typeof(CharacterController), typeof(RootMotionComputer), typeof(RootMotionCharacter));
         Animation anim = zombie.GetComponent<Animation>();
         Scene.Run(1);
@@ -313,12 +313,6 @@ public class RecordingTests
         bae.achse2_links_wheel_collider = t.Find("body_main/achse2_links").GetComponent<WheelCollider>();
         bae.achse2_rechts_wheel_collider = t.Find("body_main/achse2_rechts").GetComponent<WheelCollider>();
         return plane;
-    }
-
-    static string Fresh()
-    {
-        Engine.Log.Clear();
-        return Directory.CreateDirectory(Scene.Fresh()).FullName;
     }
 
     static void Near(Vector3 expected, Vector3 actual)

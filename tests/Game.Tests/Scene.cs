@@ -14,6 +14,7 @@ public static class Scene
     public static string Fresh()
     {
         Engine.ClearScene();
+        Engine.Log.Clear();
         Engine.LevelLoader = null;
         Engine.LoadedLevel = -1;
         Engine.QuitRequested = false;

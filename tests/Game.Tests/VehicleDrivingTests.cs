@@ -13,10 +13,6 @@ public class VehicleDrivingTests
     static void Airport()
     {
         Scene.Fresh();
-        Engine.Log.Clear();
-        // Scene.Fresh leaves GameGlobals as the last test left it (its initializer does not run again).
-        GameGlobals.kraftstofftank_leer = GameGlobals.spielerfahrzeug_zerstoert = false;
-        GameGlobals.florian3_tankstand = GameGlobals.florian3_tankstand_max;
         Scene.Make("VisSky", typeof(VisSky));
         Scene.Make("Main", typeof(MessageDisplay)).GetComponent<MessageDisplay>().enabled = false; // only its flags are written here
         foreach (string p in "Gebaeude/Tankstelle/zapfsaeulen_fahrzeug_pos1,Gebaeude/Tankstelle/zapfsaeulen_fahrzeug_pos2,Gebaeude/Tankstelle/zapfsaeulen_fahrzeug_pos3,Gebaeude/Tankstelle/zapfsaeulen_fahrzeug_pos4,Feuerwache/wasserfuellstation_main/wasserfuellstation_position".Split(','))
