@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -354,18 +353,11 @@ public class VehicleSystemsTests
         Assert.DoesNotContain(Engine.Log, s => s.Contains("Exception"));
     }
 
-    // Scene.Fresh with GameGlobals' initial values (TypeInitializer.Invoke does not run them again on this runtime)
-    // and an empty folder that Resources.Load looks in first.
+    // Scene.Fresh with an empty folder that Resources.Load looks in first.
     static string Fresh()
     {
-        string folder = Path.Combine(Scene.Fresh(), "resources");
-        DynamicMethod initializer = new DynamicMethod("GameGlobalsInitializer", null, null, typeof(GameGlobals).Module, true);
-        initializer.GetILGenerator().Emit(OpCodes.Call, typeof(GameGlobals).TypeInitializer);
-        initializer.GetILGenerator().Emit(OpCodes.Ret);
-        initializer.Invoke(null, null);
-        Directory.CreateDirectory(folder);
+        string folder = Directory.CreateDirectory(Path.Combine(Scene.Fresh(), "resources")).FullName;
         Engine.ResourcesFolder = folder;
-        Engine.Log.Clear();
         return folder;
     }
 
