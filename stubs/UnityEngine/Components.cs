@@ -98,7 +98,8 @@ namespace UnityEngine
         }
     }
 
-    // Plays until its clip's length has passed; a looping source plays until stopped.
+    // Plays until its clip's length has passed; a looping source plays until stopped. A disabled
+    // source does not play, as in Unity.
     public class AudioSource : Behaviour
     {
         bool playing;
@@ -112,7 +113,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return playing && clip != null && (loop || Engine.time - startTime < clip.length); }
+            get { return enabled && playing && clip != null && (loop || Engine.time - startTime < clip.length); }
         }
 
         public void Play()
@@ -226,7 +227,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         public Color color

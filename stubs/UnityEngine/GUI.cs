@@ -21,7 +21,7 @@ namespace UnityEngine
         }
 
         public static void Label(Rect position, string text) { Record("label", text); }
-        public static void Label(Rect position, string text, GUIStyle style) { Record("label", text); }
+        public static void Label(Rect position, string text, GUIStyle style) { Record("label", text); Engine.gui[Engine.gui.Count - 1].Color = style.normal.textColor; }
         public static void Box(Rect position, string text) { Record("box", text); }
         public static bool Button(Rect position, string text) { return Record("button", text) is bool; }
         public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
