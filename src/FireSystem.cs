@@ -292,7 +292,7 @@ public class FireSystem : MonoBehaviour
         fire_sound_big.volume = Settings.Instance.SfxVolume;
 
         fire_sound_small.enabled = false;
-        fire_sound_small.enabled = false;
+        fire_sound_big.enabled = false;
 
         GameObject fahrzeuge_spieler = GameObject.Find("Fahrzeuge_Spieler");
         florian_01 = fahrzeuge_spieler.transform.Find("Einsatzleitfahrzeug_Florian1").gameObject;
