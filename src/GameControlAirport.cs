@@ -759,7 +759,7 @@ public class GameControlAirport : MonoBehaviour {
 				break;
 
 			case GameGlobals.UNFALLORT.ROLLFELD_14L:
-				GameGlobals.gleitwinkel_feuer_status_rollfeld_14l = status;
+				GameGlobals.gleitwinkel_feuer_status_rollfeld_32r = status;
 				break;
 
 			case GameGlobals.UNFALLORT.ROLLFELD_14R:
@@ -771,7 +771,7 @@ public class GameControlAirport : MonoBehaviour {
 				break;
 
 			case GameGlobals.UNFALLORT.ROLLFELD_32R:
-				GameGlobals.gleitwinkel_feuer_status_rollfeld_32r = status;
+				GameGlobals.gleitwinkel_feuer_status_rollfeld_14l = status;
 				break;
 		}
 	}

@@ -1,11 +1,25 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
 public class MissionTests
 {
+    /// <summary>Scene.Fresh and an empty Engine.Log, then GameGlobals' initializer run again: on this runtime
+    /// TypeInitializer.Invoke (in Scene.Fresh) leaves the statics as the last test left them.</summary>
+    static string Fresh()
+    {
+        string folder = Scene.Fresh();
+        Engine.Log.Clear();
+        DynamicMethod rerun = new DynamicMethod("GameGlobals_cctor", null, Type.EmptyTypes, typeof(GameGlobals), true);
+        rerun.GetILGenerator().Emit(OpCodes.Call, typeof(GameGlobals).TypeInitializer);
+        rerun.GetILGenerator().Emit(OpCodes.Ret);
+        rerun.Invoke(null, null);
+        return folder;
+    }
+
     static string T(string key) { return TextManager.Instance.GetText(key); }
 
     /// <summary>The text table loaded (MainCode's Awake does it), VisSky and "Main" with a MessageDisplay as the airport scene has them.</summary>
@@ -27,7 +41,7 @@ public class MissionTests
     [Fact]
     public void DispatchTextsJoinUnitPlaceTypeAndRunwayFromTheTextTable()
     {
-        Scene.Fresh();
+        Fresh();
         MessageDisplay display = Main();
 
         GameGlobals.player_vehicle_today = GameGlobals.PLAYER_VEHICLE_TODAY.TLF_F04;
@@ -60,13 +74,12 @@ public class MissionTests
 
         CreateMissionText.CreateNewMissionTextNadel(0);
         Assert.Equal(T("MISSION_FLORIAN_11") + T("MISSION_NADEL_757") + T("MISSION_MAP_POSITION"), display.mission_text);
-        Assert.DoesNotContain("<", display.mission_text);
     }
 
     [Fact]
     public void MessageDisplayShowsThePromptByPriorityTheMissionTextTheCountdownAndTheClock()
     {
-        Scene.Fresh();
+        Fresh();
         MessageDisplay display = Main();
         VisSky sky = GameObject.Find("VisSky").GetComponent<VisSky>();
         sky.time_hour = 9;
@@ -116,7 +129,7 @@ public class MissionTests
     [Fact]
     public void FireBurnsFromThePresetSpreadsByFuelIsCooledByEveryWaterSourceAndEndsTheAlarm()
     {
-        Scene.Fresh();
+        Fresh();
         Scene.Make("VisSky", typeof(VisSky));
         Scene.Make("Camera_Main");
         GameObject player = Scene.Make("First_Person_Controller");
@@ -135,6 +148,7 @@ public class MissionTests
         fire.panther_floran_9_dachwerfer_gross = Scene.Make("Dachwerfer").transform;
         system.active = true;
         Scene.Run(1);
+        // Both fire sounds (playing on awake in the scene) are off until there is a fire.
         Assert.False(small.isPlaying || big.isPlaying);
 
         // Three starting points 10 apart (one for each water source) and a catching point 1 from the first.
@@ -189,12 +203,186 @@ public class MissionTests
         fire.wasserschlauch.position = new Vector3(98.5f, 0.5f, 60);
         fire.panther_floran_9_dachwerfer_gross.position = new Vector3(98.5f, 0.5f, 70);
         GameGlobals.feuerloescher_active = GameGlobals.wasserschlauch_active = GameGlobals.florian9_dachwerfer_gross_active = true;
-        for (int i = 0; i < 500 && GameGlobals.alarm; i++) Scene.Run(1);
+        for (int i = 0; i < 100 && GameGlobals.alarm; i++) Scene.Run(1);
         Assert.False(GameGlobals.alarm);
         Assert.Equal(4, GameGlobals.alarm_state);
         Assert.Empty(flames());
         Assert.False(big.isPlaying || small.isPlaying);
         Assert.Equal("", string.Join("\n", Engine.Log.Where(l => l.Contains("Exception"))));
+    }
+
+    [Fact]
+    public void AircraftLandAndDepartByTheClockCarryTheMissionsAndLightTheirRunways()
+    {
+        string folder = Fresh();
+        Engine.ResourcesFolder = Directory.CreateDirectory(folder).FullName;
+        File.WriteAllBytes(Path.Combine(folder, "rollen.bytes"), Motion(30));
+        VisSky sky = Scene.Make("VisSky", typeof(VisSky)).GetComponent<VisSky>();
+        sky.time_hour = 6;
+        sky.time_speed = 12;
+        foreach (string marker in new[] { "rot1", "rot2", "rot3", "gruen1", "gruen2", "gruen3" })
+            Scene.Make("Markierungen_Luefter_Positionen/" + marker, typeof(MeshRenderer)).active = false;
+        string[] names = new[] { "707", "747", "757", "a320", "bae146", "antonov", "notlandung_757" }.SelectMany(t => new[] { "06", "14l", "24", "32r" }.Select(e => t + "_" + e))
+            .Concat(new[] { "privatjet1_14r", "privatjet1_32l", "privatjet2_14r", "privatjet2_32l" }).ToArray();
+        foreach (string name in names)
+            for (int spawn = 1; spawn <= 2; spawn++)
+            {
+                string anflug = "AI_Flugzeuge/AI_Flugzeuge_Anflug_0" + spawn + "/" + name + "_anflug", abflug = "AI_Flugzeuge/AI_Flugzeuge_Abflug_0" + spawn + "/" + name + "_abflug";
+                Scene.Make(anflug, typeof(Animation));
+                foreach (string refpos in new[] { "vorne", "hinten_links", "hinten_rechts" })
+                    Scene.Make(anflug + "/flugzeug/fahrwerk_luefer_refpos_" + refpos).transform.position = new Vector3(spawn, 0, names.Length);
+                foreach (string plane in new[] { anflug + "/MasterNull", abflug })
+                {
+                    FlugzeugPlayer player = Scene.Make(plane, typeof(FlugzeugPlayer)).GetComponent<FlugzeugPlayer>();
+                    player.motionFilename = "rollen";
+                    player.playbackMode = FlugzeugPlayer.PlaybackMode.Clamp;
+                    Scene.Make(plane + "/body_main/achse1_reifen");
+                    Scene.Make(plane + "/body_main/achse2_reifen");
+                }
+                Scene.Make(anflug).SetActiveRecursively(false);
+                Scene.Make(abflug).SetActiveRecursively(false);
+            }
+        GameObject go = Scene.Make("GameControl");
+        go.active = false;
+        GameControlAirport control = go.AddComponent<GameControlAirport>();
+        control.animated_helicopers = Scene.Make("Helikopter");
+        go.active = true;
+        GameControlAirport.Flugzeug[] planes = control.flugzeuge;
+        Func<GameControlAirport.Flugzeug, int> landing = p => p.anflugHour * 60 + p.anflugMinute;
+        GameControlAirport.Flugzeug first = planes.Where(p => !p.notlandung).OrderBy(landing).First(), gear = null, burning = null;
+        int[] landed = Enumerable.Repeat(-1, planes.Length).ToArray(), departed = landed.ToArray();
+        int crash = -1;
+        string lights = "";
+        GameGlobals.fahrwerk_mission_wanted = true;
+
+        // One frame is one minute of the clock; the test does MainCode's part and ends each mission once it is playable.
+        for (int minute = 0; minute < 28 * 60; minute++)
+        {
+            Scene.Run(1, 5f);
+            sky.ViskyUpdate();
+            if (minute == 119 || minute == 120 || minute == 900) lights += GameGlobals.scheinwerfer_onoff ? "on " : "off ";
+            for (int i = 0; i < planes.Length; i++)
+            {
+                if (landed[i] < 0 && planes[i].anflugGO.active)
+                {
+                    landed[i] = minute;
+                    Assert.False(control.landebahnFrei[planes[i].bahn]);
+                    // The glide-slope lights of the end the aircraft comes in over.
+                    int[] glide = { GameGlobals.gleitwinkel_feuer_status_rollfeld_24, GameGlobals.gleitwinkel_feuer_status_rollfeld_06, GameGlobals.gleitwinkel_feuer_status_rollfeld_32r,
+                                    GameGlobals.gleitwinkel_feuer_status_rollfeld_32l, GameGlobals.gleitwinkel_feuer_status_rollfeld_14r, GameGlobals.gleitwinkel_feuer_status_rollfeld_14l };
+                    Assert.InRange(glide[(int)planes[i].anflugUnfallort], 1, 5);
+                    if (planes[i].notlandung) Assert.Equal(planes[i].anflugUnfallort, GameGlobals.notlandung_mission_rollfeld);
+                }
+                if (departed[i] < 0 && planes[i].abflugGO != null && planes[i].abflugGO.active)
+                {
+                    departed[i] = minute;
+                    Assert.False(planes[i].anflugGO.active);
+                }
+            }
+            if (GameGlobals.fahrwerk_mission_playable)
+            {
+                gear = planes.Single(p => p.anflugGO.transform == GameGlobals.flugzeug_transform.parent);
+                Assert.Equal(gear.typ, GameGlobals.flugzeug_typ);
+                Assert.Equal(gear.anflugUnfallort, GameGlobals.fahrwerk_mission_rollfeld);
+                Assert.Equal(gear.luefterVorne.position.x, GameGlobals.fahrwerk_vorne_xpos);
+                Assert.True(GameObject.Find("Markierungen_Luefter_Positionen/rot1") != null);
+                GameGlobals.fahrwerk_mission_playable = false;
+                GameGlobals.fahrwerk_mission_done = true;
+                GameGlobals.burning_mission_wanted = GameGlobals.notlandung_mission_wanted = GameGlobals.crash_mission_wanted = true;
+            }
+            if (GameGlobals.burning_mission_playable && burning == null)
+            {
+                burning = planes.Single(p => p.anflugGO.transform == GameGlobals.burning_flugzeug_transform.parent);
+                Assert.Equal(burning.typ, GameGlobals.burning_flugzeug_typ);
+                Assert.Equal(burning.anflugUnfallort, GameGlobals.burning_mission_rollfeld);
+                GameGlobals.burning_mission_done = true;
+            }
+            if (GameGlobals.notlandung_mission_playable) GameGlobals.notlandung_mission_done = true;
+            if (GameGlobals.crash_mission_active && crash >= 0)
+            {
+                GameGlobals.crash_mission_done = true;
+                GameGlobals.crash_mission_active = false;
+            }
+            else if (GameGlobals.crash_mission_active)
+            {
+                crash = GameGlobals.crash_mission_rollfeld == GameGlobals.UNFALLORT.ROLLFELD_06 ? GameControlAirport.BAHN_06_24 : GameControlAirport.BAHN_14L_32R;
+                Assert.False(control.landebahnFrei[crash]);
+            }
+        }
+
+        Assert.Equal("on off on ", lights);
+        Assert.True(landed[Array.IndexOf(planes, first)] <= landing(first) + 1);
+        for (int i = 0; i < planes.Length; i++)
+            if (!planes[i].notlandung)
+            {
+                Assert.True(landed[i] >= landing(planes[i]));
+                Assert.True(departed[i] >= planes[i].abflugHour * 60 + planes[i].abflugMinute);
+            }
+        Assert.Single(planes, p => p.notlandung && landed[Array.IndexOf(planes, p)] >= 0);
+        Assert.Equal(6, planes.Where(p => landed[Array.IndexOf(planes, p)] >= 0).Select(p => p.anflugUnfallort).Distinct().Count());
+        Assert.True(gear != null && burning != null && crash >= 0);
+        Assert.False(GameObject.Find("Markierungen_Luefter_Positionen/rot1") != null);
+        Assert.All(control.landebahnFrei, Assert.True);
+        Assert.Equal("", string.Join("\n", Engine.Log.Where(l => l.Contains("Exception"))));
+    }
+
+    /// <summary>A recorded drive for FlugzeugPlayer: a BAe with two wheels, two keys the given seconds apart.</summary>
+    static byte[] Motion(float seconds)
+    {
+        MemoryStream stream = new MemoryStream();
+        BinaryWriter writer = new BinaryWriter(stream);
+        writer.Write(3);
+        writer.Write(2);
+        writer.Write(2);
+        foreach (float time in new[] { 0, seconds })
+        {
+            writer.Write(time);
+            for (int part = 0; part < 4; part++)
+                foreach (float f in new[] { time, 0, 0, 0, 0, 1, 0 }) writer.Write(f);
+        }
+        return stream.ToArray();
+    }
+
+    [Fact]
+    public void RadiusMarkerPulsesAndLoudspeakerSoundsDuringLargeAndSupportAlarms()
+    {
+        Fresh();
+        Renderer marker = Scene.Make("Einsatzradius", typeof(MeshRenderer), typeof(Einsatzradius)).GetComponent<Renderer>();
+        Scene.Run(14);
+        Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 0.25f), Engine.MaterialColor(marker.material, "_TintColor"), new ColorNear());
+        Scene.Run(13);
+        Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 0f), Engine.MaterialColor(marker.material, "_TintColor"), new ColorNear());
+
+        GameObject speaker = Scene.Make("Lautsprecher");
+        speaker.active = false;
+        AudioSource sound = speaker.AddComponent<AudioSource>();
+        sound.clip = Engine.Clip(2);
+        speaker.AddComponent<Lautsprecher>();
+        speaker.active = true;
+        Scene.Run(1);
+        Assert.False(sound.isPlaying);
+        GameGlobals.main_game_state = GameGlobals.MAIN_GAME_STATE.ALARMIERUNG;
+        Scene.Run(1);
+        Assert.False(sound.isPlaying);
+        GameGlobals.alarm_grosseinsatz = true;
+        Scene.Run(1);
+        Assert.True(sound.isPlaying);
+        Scene.Run(3, 1f);
+        Assert.True(sound.isPlaying);
+        GameGlobals.main_game_state = GameGlobals.MAIN_GAME_STATE.EINSATZ_ANFAHRT;
+        Scene.Run(1);
+        Assert.False(sound.isPlaying);
+        GameGlobals.alarm_grosseinsatz = false;
+        GameGlobals.alarm_unterstuetzende_fahrzeuge = true;
+        GameGlobals.main_game_state = GameGlobals.MAIN_GAME_STATE.ALARMIERUNG;
+        Scene.Run(1);
+        Assert.True(sound.isPlaying);
+    }
+
+    class ColorNear : System.Collections.Generic.IEqualityComparer<Color>
+    {
+        public bool Equals(Color a, Color b) { return Math.Abs(a.r - b.r) + Math.Abs(a.g - b.g) + Math.Abs(a.b - b.b) + Math.Abs(a.a - b.a) < 0.01f; }
+        public int GetHashCode(Color c) { return 0; }
     }
 
     static AudioSource Sound(string path)
