@@ -161,10 +161,10 @@ public partial class MainCode : MonoBehaviour {
 		anfahrtspunkte_unterstuetzung[7] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_08").transform;
 		anfahrtspunkte_unterstuetzung[8] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_09").transform;		
 		anfahrtspunkte_unterstuetzung[9] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_10").transform;		
-		anfahrtspunkte_unterstuetzung[10] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_10").transform;
-		anfahrtspunkte_unterstuetzung[11] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_11").transform;
-		anfahrtspunkte_unterstuetzung[12] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_12").transform;		
-		anfahrtspunkte_unterstuetzung[13] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_13").transform;
+		anfahrtspunkte_unterstuetzung[10] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_11").transform;
+		anfahrtspunkte_unterstuetzung[11] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_12").transform;
+		anfahrtspunkte_unterstuetzung[12] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_13").transform;		
+		anfahrtspunkte_unterstuetzung[13] = GameObject.Find("Unterstuetzende_Fahrzeuge/anfahrtspunkt_14").transform;
 		
 
 

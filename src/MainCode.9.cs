@@ -870,7 +870,8 @@ public partial class MainCode : MonoBehaviour
 						message_display.mission_text = TextManager.Instance.GetText("MISSION_CRASH_DONE");
 						message_display.show_mission_text = true;
 						GameGlobals.main_game_state = GameGlobals.MAIN_GAME_STATE.EINSATZ_ENDE;	
-						GameGlobals.crash_mission_active = false;
+						// crash_mission_active stays set until the end of the mission (F), which
+						// then sets crash_mission_done and hides the wreck.
 						
 					}						
 				}
@@ -927,8 +928,6 @@ public partial class MainCode : MonoBehaviour
 					GameGlobals.fahrwerk_mission_wanted = false;
 					GameGlobals.fahrwerk_mission_active = false;
 					GameGlobals.fahrwerk_mission_playable = false;
-					
-					GameGlobals.crash_mission_active = false;
 					
 					GameGlobals.notlandung_mission_done = true;
 					GameGlobals.notlandung_mission_active = false;
