@@ -137,12 +137,7 @@ public class Fahrzeug_FrachtladebuehneGross : MonoBehaviour {
 		sound_counter_motor = 0;
 	}
 	
-	/// <summary>
-	/// Input is disabled before the checks, so a refused exit leaves the vehicle uncontrolled.
-	/// </summary>
 	public bool fahrzeug_exit() {
-		inputEnabled = false;
-
 		Vector3 playerExitPos = Vector3.zero;
 		Quaternion playerExitRotation = Quaternion.identity;
 		
@@ -150,6 +145,7 @@ public class Fahrzeug_FrachtladebuehneGross : MonoBehaviour {
 		if ( speed >= 5 ) return false;
 		
 		if ( vehicle_exit_script.CheckExit(ref playerExitPos, ref playerExitRotation) ) {
+			inputEnabled = false;
 			first_person_controller.transform.position = playerExitPos;
 			first_person_controller.transform.rotation = playerExitRotation;
 			
@@ -374,9 +370,8 @@ public class Fahrzeug_FrachtladebuehneGross : MonoBehaviour {
 		
 		achse2_reifen_links.Rotate( achse2_wheel_collider_links.rpm * refVelocity, 0, 0, Space.Self );
 		achse2_reifen_rechts.Rotate( achse2_wheel_collider_rechts.rpm * refVelocity, 0, 0, Space.Self );
-		// Axle 3 wheels spin using the axle 2 collider rpm.
-		achse3_reifen_links.Rotate( achse2_wheel_collider_links.rpm * refVelocity, 0, 0, Space.Self );
-		achse3_reifen_rechts.Rotate( achse2_wheel_collider_rechts.rpm * refVelocity, 0, 0, Space.Self );
+		achse3_reifen_links.Rotate( achse3_wheel_collider_links.rpm * refVelocity, 0, 0, Space.Self );
+		achse3_reifen_rechts.Rotate( achse3_wheel_collider_rechts.rpm * refVelocity, 0, 0, Space.Self );
 		
 		// Front wheels get an absolute rotation from body, steer and accumulated roll each frame
 		// so steering does not accumulate.

@@ -98,8 +98,7 @@ namespace UnityEngine
         }
     }
 
-    // Plays until its clip's length has passed; a looping source plays until stopped. A disabled
-    // source does not play, as in Unity.
+    // Plays until its clip's length has passed; a looping source plays until stopped.
     public class AudioSource : Behaviour
     {
         bool playing;
@@ -113,7 +112,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return enabled && playing && clip != null && (loop || Engine.time - startTime < clip.length); }
+            get { return playing && clip != null && (loop || Engine.time - startTime < clip.length); }
         }
 
         public void Play()
@@ -228,7 +227,7 @@ namespace UnityEngine
     public class Material : Object
     {
         internal readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        internal readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         public Color color
         {

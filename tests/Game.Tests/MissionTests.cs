@@ -1,25 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
 public class MissionTests
 {
-    /// <summary>Scene.Fresh and an empty Engine.Log, then GameGlobals' initializer run again: on this runtime
-    /// TypeInitializer.Invoke (in Scene.Fresh) leaves the statics as the last test left them.</summary>
-    static string Fresh()
-    {
-        string folder = Scene.Fresh();
-        Engine.Log.Clear();
-        DynamicMethod rerun = new DynamicMethod("GameGlobals_cctor", null, Type.EmptyTypes, typeof(GameGlobals), true);
-        rerun.GetILGenerator().Emit(OpCodes.Call, typeof(GameGlobals).TypeInitializer);
-        rerun.GetILGenerator().Emit(OpCodes.Ret);
-        rerun.Invoke(null, null);
-        return folder;
-    }
-
     static string T(string key) { return TextManager.Instance.GetText(key); }
 
     /// <summary>The text table loaded (MainCode's Awake does it), VisSky and "Main" with a MessageDisplay as the airport scene has them.</summary>
@@ -41,7 +27,7 @@ public class MissionTests
     [Fact]
     public void DispatchTextsJoinUnitPlaceTypeAndRunwayFromTheTextTable()
     {
-        Fresh();
+        Scene.Fresh();
         MessageDisplay display = Main();
 
         GameGlobals.player_vehicle_today = GameGlobals.PLAYER_VEHICLE_TODAY.TLF_F04;
@@ -79,7 +65,7 @@ public class MissionTests
     [Fact]
     public void MessageDisplayShowsThePromptByPriorityTheMissionTextTheCountdownAndTheClock()
     {
-        Fresh();
+        Scene.Fresh();
         MessageDisplay display = Main();
         VisSky sky = GameObject.Find("VisSky").GetComponent<VisSky>();
         sky.time_hour = 9;
@@ -129,7 +115,7 @@ public class MissionTests
     [Fact]
     public void FireBurnsFromThePresetSpreadsByFuelIsCooledByEveryWaterSourceAndEndsTheAlarm()
     {
-        Fresh();
+        Scene.Fresh();
         Scene.Make("VisSky", typeof(VisSky));
         Scene.Make("Camera_Main");
         GameObject player = Scene.Make("First_Person_Controller");
@@ -149,7 +135,7 @@ public class MissionTests
         system.active = true;
         Scene.Run(1);
         // Both fire sounds (playing on awake in the scene) are off until there is a fire.
-        Assert.False(small.isPlaying || big.isPlaying);
+        Assert.False(Sounds(small) || Sounds(big));
 
         // Three starting points 10 apart (one for each water source) and a catching point 1 from the first.
         GameObject preset = Scene.Make("Preset", typeof(FireInfo));
@@ -167,13 +153,13 @@ public class MissionTests
         // An ashtray fire spreads slowly and sounds small.
         info.brennstoff = FireInfo.Brennstoff.ASCHENBECHER;
         fire.FireSystemCreateFire(preset, place);
-        Assert.True(small.isPlaying && !big.isPlaying);
+        Assert.True(Sounds(small) && !Sounds(big));
         Scene.Run(525);
         Assert.False(flames()[3].active);
         fire.FireSystemDeleteFire();
         Scene.Run(1);
         Assert.Empty(flames());
-        Assert.False(small.isPlaying);
+        Assert.False(Sounds(small));
 
         // Kerosene: the catching point ignites after about 10 s, the big sound plays.
         info.brennstoff = FireInfo.Brennstoff.KEROSIN;
@@ -187,7 +173,7 @@ public class MissionTests
         Assert.Equal(new[] { 50f, 60f, 70f, 50f }, flames().Select(f => f.transform.position.z));
         Assert.Equal(new[] { true, true, true, false }, flames().Select(f => f.active));
         Assert.Equal(3f, flames()[0].transform.localScale.x);
-        Assert.True(big.isPlaying && !small.isPlaying);
+        Assert.True(Sounds(big) && !Sounds(small));
         Scene.Run(50);
         Assert.True(GameGlobals.danger_player_was_in_fire);
         Assert.InRange(GameGlobals.danger_energybar_energy, 4.9f, 5.1f);
@@ -207,14 +193,14 @@ public class MissionTests
         Assert.False(GameGlobals.alarm);
         Assert.Equal(4, GameGlobals.alarm_state);
         Assert.Empty(flames());
-        Assert.False(big.isPlaying || small.isPlaying);
+        Assert.False(Sounds(big) || Sounds(small));
         Assert.Equal("", string.Join("\n", Engine.Log.Where(l => l.Contains("Exception"))));
     }
 
     [Fact]
     public void AircraftLandAndDepartByTheClockCarryTheMissionsAndLightTheirRunways()
     {
-        string folder = Fresh();
+        string folder = Scene.Fresh();
         Engine.ResourcesFolder = Directory.CreateDirectory(folder).FullName;
         File.WriteAllBytes(Path.Combine(folder, "rollen.bytes"), Motion(30));
         VisSky sky = Scene.Make("VisSky", typeof(VisSky)).GetComponent<VisSky>();
@@ -236,8 +222,7 @@ public class MissionTests
                     FlugzeugPlayer player = Scene.Make(plane, typeof(FlugzeugPlayer)).GetComponent<FlugzeugPlayer>();
                     player.motionFilename = "rollen";
                     player.playbackMode = FlugzeugPlayer.PlaybackMode.Clamp;
-                    Scene.Make(plane + "/body_main/achse1_reifen");
-                    Scene.Make(plane + "/body_main/achse2_reifen");
+                    foreach (string part in new[] { "achse1_reifen", "achse2_reifen", "fahrwerk_vorne" }) Scene.Make(plane + "/body_main/" + part);
                 }
                 Scene.Make(anflug).SetActiveRecursively(false);
                 Scene.Make(abflug).SetActiveRecursively(false);
@@ -346,7 +331,7 @@ public class MissionTests
     [Fact]
     public void RadiusMarkerPulsesAndLoudspeakerSoundsDuringLargeAndSupportAlarms()
     {
-        Fresh();
+        Scene.Fresh();
         Renderer marker = Scene.Make("Einsatzradius", typeof(MeshRenderer), typeof(Einsatzradius)).GetComponent<Renderer>();
         Scene.Run(14);
         Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 0.25f), Engine.MaterialColor(marker.material, "_TintColor"), new ColorNear());
@@ -384,6 +369,9 @@ public class MissionTests
         public bool Equals(Color a, Color b) { return Math.Abs(a.r - b.r) + Math.Abs(a.g - b.g) + Math.Abs(a.b - b.b) + Math.Abs(a.a - b.a) < 0.01f; }
         public int GetHashCode(Color c) { return 0; }
     }
+
+    /// <summary>A source sounds when it plays and is enabled (Unity plays no disabled source).</summary>
+    static bool Sounds(AudioSource source) { return source.enabled && source.isPlaying; }
 
     static AudioSource Sound(string path)
     {
