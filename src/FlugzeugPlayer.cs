@@ -181,6 +181,8 @@ public class FlugzeugPlayer : MonoBehaviour
 		
 		fahrwerk.position		= key.fahrwerkPosition;
 		fahrwerk.rotation		= key.fahrwerkRotation;
+		
+		this.time = time;
 	}
 
 	// -----------------------------------------------------------------------------

@@ -90,12 +90,7 @@ public class Flugzeug_747 : MonoBehaviour {
 		this.inputEnabled = true;
 	}
 
-	/// <summary>
-	/// Input is switched off before the checks, so a refused exit still leaves the vehicle without
-	/// input and brakes engaged on the next frame.
-	/// </summary>
 	public bool fahrzeug_exit() {
-		this.inputEnabled = false;
 		Vector3 out_pos = Vector3.zero;
 		Quaternion out_rot = Quaternion.identity;
 
@@ -105,6 +100,7 @@ public class Flugzeug_747 : MonoBehaviour {
 		}
 
 		if (this.vehicle_exit_script.CheckExit(ref out_pos, ref out_rot)) {
+			this.inputEnabled = false;
 			this.first_person_controller.transform.position = out_pos;
 			this.first_person_controller.transform.rotation = out_rot;
 			return true;

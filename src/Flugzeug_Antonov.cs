@@ -84,7 +84,6 @@ public class Flugzeug_Antonov : MonoBehaviour {
 	}
 
 	public bool fahrzeug_exit() {
-		this.inputEnabled = false;
 		Vector3 out_pos = Vector3.zero;
 		Quaternion out_rot = Quaternion.identity;
 
@@ -93,6 +92,7 @@ public class Flugzeug_Antonov : MonoBehaviour {
 		}
 
 		if (this.vehicle_exit_script.CheckExit(ref out_pos, ref out_rot)) {
+			this.inputEnabled = false;
 			this.first_person_controller.transform.position = out_pos;
 			this.first_person_controller.transform.rotation = out_rot;
 			return true;

@@ -81,17 +81,16 @@ public class Flugzeug_BAE : MonoBehaviour {
 	}
 
 	public bool fahrzeug_exit() {
-		this.inputEnabled = false;
 		Vector3 out_pos = Vector3.zero;
 		Quaternion out_rot = Quaternion.identity;
 
-		// Squared speed, so exit only below about 2.24 units per second; input is already off even
-		// when refused.
+		// Squared speed, so exit only below about 2.24 units per second.
 		if (this.speed>=5) {
 			return false;
 		}
 
 		if (this.vehicle_exit_script.CheckExit(ref out_pos, ref out_rot)) {
+			this.inputEnabled = false;
 			this.first_person_controller.transform.position = out_pos;
 			this.first_person_controller.transform.rotation = out_rot;
 			return true;

@@ -154,6 +154,7 @@ public partial class MainCode : MonoBehaviour
 					message_display.mission_text = TextManager.Instance.GetText(tutorial1_station_text_id[tutorial_station]);
 					message_display.show_mission_text = true;
 					message_display.draw_message_continue = true;
+					message_display.draw_message_follow_boss = false;
 					
 					if(Input.GetKeyDown(KeyCode.E))
 					{

@@ -96,6 +96,7 @@ public class MainMenu : MonoBehaviour {
 	private int oldObjectDetail;
 	private int oldRealtimeReflections;
 	private int oldMonitoringCameras;
+	private int oldLengthOfDay;
 
 	// --------------------------------------------------------------------
 
@@ -523,6 +524,7 @@ public class MainMenu : MonoBehaviour {
 			oldObjectDetail = m_settings.ObjectDetail;
 			oldRealtimeReflections = m_settings.RealtimeReflections;
 			oldMonitoringCameras = m_settings.MonitoringCameras;
+			oldLengthOfDay = m_settings.LengthOfDay;
 			m_state = State.Options;
 		}
 		if (GUI.Button(new Rect(55.0f, 435.0f, 300.0f, 48.0f), m_textManager.GetText("ID_CREDITS"), buttonMainMenu)) {
@@ -1326,8 +1328,7 @@ public class MainMenu : MonoBehaviour {
 			
 			bool switchVideoMode = index1 != index2;
 			
-			// Restores the snapshot taken when Options was opened from the main menu. LengthOfDay
-			// is not part of that snapshot.
+			// Restores the snapshot taken when Options was opened from the main menu.
 			m_settings.SfxVolume = oldSfxVolume;
 			m_settings.MusicVolume = oldMusicVolume;
 			m_settings.VideoMode = oldVideoMode;
@@ -1335,6 +1336,7 @@ public class MainMenu : MonoBehaviour {
 			m_settings.ObjectDetail = oldObjectDetail;
 			m_settings.RealtimeReflections = oldRealtimeReflections;
 			m_settings.MonitoringCameras = oldMonitoringCameras;
+			m_settings.LengthOfDay = oldLengthOfDay;
 
 			if (!Application.isEditor) {
 				if (switchVideoMode)
