@@ -74,7 +74,7 @@ static class Program
             GameObject main = new GameObject("Main");
             main.active = false;
             main.AddComponent<AudioSource>();
-            main.AddComponent<Intro>().introTexture = new MovieTexture();
+            main.AddComponent<Intro>().introTexture = Engine.Movie(10);
             main.active = true;
         }
         else if (level == 1)

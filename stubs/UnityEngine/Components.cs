@@ -98,7 +98,8 @@ namespace UnityEngine
         }
     }
 
-    // Plays until its clip's length has passed; a looping source plays until stopped.
+    // Plays until its clip's length has passed; a looping source plays until stopped. A one-shot
+    // is kept as the engine's last one-shot.
     public class AudioSource : Behaviour
     {
         bool playing;
@@ -122,8 +123,8 @@ namespace UnityEngine
         }
 
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { Engine.LastOneShot = clip; Engine.LastOneShotVolume = volumeScale; }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { Engine.LastOneShot = clip; Engine.LastOneShotVolume = volume; }
     }
 
     public class AudioClip : Object

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's static services (not the real engine): Time, Input, Random, Debug,
 // Gizmos, Screen, Application, Resources, QualitySettings, Physics, and the script attributes.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -49,17 +50,24 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
+    // A display with a few modes at 60 Hz; SetResolution makes the asked mode current.
     public class Screen
     {
-        static readonly Resolution only = new Resolution { width = 1280, height = 720, refreshRate = 60 };
+        static readonly Resolution[] modes = { Mode(800, 600), Mode(1024, 768), Mode(1280, 720), Mode(1920, 1080) };
+        static Resolution current = modes[2];
 
-        public static int width { get { return only.width; } }
-        public static int height { get { return only.height; } }
+        static Resolution Mode(int width, int height) { return new Resolution { width = width, height = height, refreshRate = 60 }; }
+
+        public static int width { get { return current.width; } }
+        public static int height { get { return current.height; } }
         public static bool lockCursor;
-        public static Resolution currentResolution { get { return only; } }
-        public static Resolution[] resolutions { get { return new[] { only }; } }
-        public static void SetResolution(int width, int height, bool fullscreen) { }
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { }
+        public static Resolution currentResolution { get { return current; } }
+        public static Resolution[] resolutions { get { return (Resolution[])modes.Clone(); } }
+        public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, current.refreshRate); }
+        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
+        {
+            current = new Resolution { width = width, height = height, refreshRate = preferredRefreshRate };
+        }
     }
 
     public class Application
@@ -105,16 +113,43 @@ namespace UnityEngine
 
     public class Physics
     {
-        // No colliders are simulated, so a cast hits nothing.
+        // No shapes and no physics step: a collider on an active object is hit when the object's
+        // position lies within radius of the capsule point1-point2 swept along direction.
         public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float distance)
         {
-            return new RaycastHit[0];
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (GameObject go in Engine.Objects())
+                if (go.active && SweptDistance(go.transform.position, point1, point2, direction.normalized, distance) <= radius)
+                    foreach (Collider c in go.GetComponents<Collider>())
+                        hits.Add(new RaycastHit(c));
+            return hits.ToArray();
+        }
+
+        // The distance from p to the segment a-b moved by 0..distance along dir. It is convex in
+        // the move, so a ternary search finds its least value.
+        static float SweptDistance(Vector3 p, Vector3 a, Vector3 b, Vector3 dir, float distance)
+        {
+            float lo = 0, hi = distance;
+            for (int i = 0; i < 50; i++)
+            {
+                float m1 = lo + (hi - lo) / 3, m2 = hi - (hi - lo) / 3;
+                if (SegmentDistance(p - dir * m1, a, b) < SegmentDistance(p - dir * m2, a, b)) hi = m2; else lo = m1;
+            }
+            return SegmentDistance(p - dir * lo, a, b);
+        }
+
+        static float SegmentDistance(Vector3 p, Vector3 a, Vector3 b)
+        {
+            Vector3 ab = b - a;
+            float t = ab.sqrMagnitude > 0 ? Mathf.Clamp01(Vector3.Dot(p - a, ab) / ab.sqrMagnitude) : 0;
+            return (p - (a + ab * t)).magnitude;
         }
     }
 
     public struct RaycastHit
     {
         Collider hitCollider;
+        internal RaycastHit(Collider collider) { hitCollider = collider; }
         public Collider collider { get { return hitCollider; } }
         public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
     }

@@ -219,19 +219,26 @@ public class MainMenuTests
         Engine.Click(Nth("button", 0, ""));
         Engine.Click(Nth("button", 3, ""));
         Scene.Run(2);
-        Assert.True(Shown("1280 x 720") && Shown(T("ID_QUALITY_BEAUTIFUL")));
+        Assert.True(Shown("1024 x 768") && Shown(T("ID_QUALITY_BEAUTIFUL")));
         Assert.Equal(0.25f, GameObject.Find("Main Camera").GetComponents<AudioSource>()[1].volume);
+        Assert.Equal(1280, Screen.width);
         Click("ID_OK");
+        Assert.Equal(0.5f, Engine.LastOneShotVolume); // the click after the effects slider moved
         Settings.Data s = SavedSettings(folder);
-        Assert.Equal((0.25f, 0.5f, 2, 0, 2, 2, QualityLevel.Beautiful), (s.musicVolume, s.sfxVolume, s.objectDetail, s.realTimeReflection, s.monitoringCameras, s.lengthOfDay, s.qualityLevel));
+        Assert.Equal((0.25f, 0.5f, 2, 0, 2, 2, QualityLevel.Beautiful, 1024), (s.musicVolume, s.sfxVolume, s.objectDetail, s.realTimeReflection, s.monitoringCameras, s.lengthOfDay, s.qualityLevel, s.resolution.width));
         Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
+        Assert.Equal((1024, 768), (Screen.width, Screen.height));
 
         Click("ID_OPTIONS");
         Engine.SetValue(Nth("slider", 0), 1f);
         Engine.SetValue(Nth("toolbar", 0), 0);
-        Scene.Run(1);
+        Engine.SetValue(Nth("toolbar", 3), 0);
+        Engine.Click(Nth("button", 1, ""));
+        Scene.Run(2);
+        Assert.True(Shown("1280 x 720"));
         Click("ID_CANCEL");
-        Assert.Equal((0.25f, 2), (Settings.Instance.MusicVolume, Settings.Instance.ObjectDetail));
+        Assert.Equal((0.25f, 2, 2, 1024), (Settings.Instance.MusicVolume, Settings.Instance.ObjectDetail, Settings.Instance.LengthOfDay, Settings.Instance.ScreenWidth));
+        Assert.Equal(1024, Screen.currentResolution.width);
 
         Click("ID_OPTIONS");
         Click("ID_RESET");

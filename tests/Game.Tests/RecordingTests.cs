@@ -149,6 +149,11 @@ public class RecordingTests
         Near(end + new Vector3(0, 0, -19), ki.transform.position);
         Near(end + new Vector3(0, -1, -14), ki.transform.Find("body_main/achse1_reifen").position);
         Assert.Equal(30f, ki.transform.Find("body_main/fahrwerk_vorne").eulerAngles.y, 2);
+        FlugzeugPlayer replay = ki.GetComponent<FlugzeugPlayer>();
+        replay.SetTime(0.5f);
+        Assert.Equal(0.5f, replay.GetTime());
+        Scene.Run(1, 0.05f);
+        Near(end + new Vector3(0, 0, -9), ki.transform.position);
         Assert.Equal(0, GameGlobals.startbahn_endfeuer_status_rollfeld_06);
 
         Scene.Run(25, 0.05f);
@@ -238,6 +243,16 @@ public class RecordingTests
         Assert.Equal(30f, rear.motorTorque);
         Assert.Equal(0f, rear.brakeTorque);
         Assert.Equal(-30f, front.steerAngle);
+
+        // Rolling, the exit is refused and the aircraft keeps taking input.
+        bae.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 3);
+        Engine.SetKeys(KeyCode.F11);
+        Scene.Run(1);
+        Engine.SetKeys();
+        Scene.Run(1);
+        Assert.False(walker.active);
+        Assert.Equal(30f, rear.motorTorque);
+        bae.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
         Engine.SetAxis("Vertical", 0);
         Engine.SetAxis("Horizontal", 0);

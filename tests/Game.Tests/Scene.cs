@@ -21,6 +21,7 @@ public static class Scene
         Engine.ResourcesFolder = null;
         Engine.Seed(1);
         GUI.enabled = true;
+        Screen.SetResolution(1280, 720, true);
         Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         foreach (Type t in new[] { typeof(Settings), typeof(TextManager) })
             t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

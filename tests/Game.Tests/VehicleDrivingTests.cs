@@ -154,10 +154,19 @@ public class VehicleDrivingTests
         Assert.Equal(30, v.achse1_wheel_collider_links.motorTorque);
         Engine.SetAxis("Vertical", 0);
 
+        // Standing, with something on both sides the exit is refused too; with only the left side blocked it goes right.
         v.rigidbody.velocity = Vector3.zero;
+        v.GetComponentInChildren<VehicleExit>().direction = VehicleExit.Direction.LeftAndRight;
+        Scene.Make("Poller_links", typeof(Collider)).transform.position = new Vector3(-1.5f, 0, 0.3f);
+        GameObject right = Scene.Make("Poller_rechts", typeof(Collider));
+        right.transform.position = new Vector3(1.5f, 0, 0.3f);
+        Press(KeyCode.F11);
+        Assert.False(player.active);
+        Assert.True(v.inputEnabled);
+        right.active = false;
         Press(KeyCode.F11);
         Assert.True(player.active);
-        Assert.Equal(-1.5f, player.transform.position.x, 3); // beside the exit point
+        Assert.Equal(1.5f, player.transform.position.x, 3); // beside the exit point
         Assert.False(camera.GetComponent<VehicleOutsideCamera>().enabled);
         Assert.False(v.inputEnabled);
 
