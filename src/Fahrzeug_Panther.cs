@@ -1694,6 +1694,7 @@ public class Fahrzeug_Panther : MonoBehaviour
 
                 else
                 {
+                    GameGlobals.nadel_aktiviert = false;
                     sound_wasserwerfer_klein.Stop();
                     fahrzeug_beleuchtungsscript.status_nadel_starting = false;
                     fahrzeug_beleuchtungsscript.status_nadel_shutdown = false;
@@ -1704,6 +1705,7 @@ public class Fahrzeug_Panther : MonoBehaviour
 
             if (this.nadel_mode == 3)
             {
+                GameGlobals.nadel_aktiviert = false;
                 this.nadel_angle = this.nadel_angle - Time.deltaTime * 15f;
 
                 if (this.nadel_angle <= 0f)

@@ -194,6 +194,12 @@ public class VehicleSystemsTests
         Assert.True(GameGlobals.nadel_aktiviert && sounds(klein) && Math.Abs(GameGlobals.nadel_mission_timer - 9f) < 0.01f);
         Run(0.2f);
         Assert.False(GameGlobals.nadel_aktiviert);
+        // Held on while the needle leaves the point, 5 lets go of it and the timer stops.
+        GameGlobals.nadel_mission_position += new Vector3(0, 10, 0);
+        Hold(KeyCode.Alpha5, 2, 0.1f);
+        float timer = GameGlobals.nadel_mission_timer;
+        Hold(KeyCode.Alpha5, 5, 0.1f);
+        Assert.True(!GameGlobals.nadel_aktiviert && GameGlobals.nadel_mission_timer == timer);
         Press(KeyCode.Alpha4);
         Run(12.5f);
         Turned(nadel, 0, 0, 0);
