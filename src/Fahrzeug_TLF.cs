@@ -879,7 +879,7 @@ public class Fahrzeug_TLF: MonoBehaviour {
         }
 
         // Enable the player to shift his velocity upwards by pressing backspace
-        if ( speed <= 0.05f && Input.GetKeyDown(KeyCode.Backspace))
+        if ( inputEnabled && speed <= 0.05f && Input.GetKeyDown(KeyCode.Backspace))
         {
             // This local shadows the inherited rigidbody property used in FixedUpdate.
             Rigidbody rigidbody = gameObject.GetComponent<Rigidbody>();

@@ -416,7 +416,7 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 
 		////////RESET VEHICLE///////////
 
-		if(speed <= 0.05f && Input.GetKeyDown(KeyCode.Backspace)) {
+		if(inputEnabled && speed <= 0.05f && Input.GetKeyDown(KeyCode.Backspace)) {
 			Rigidbody tmp_rigi = this.gameObject.GetComponent<Rigidbody>();
 			float mass_y = 5.0f * tmp_rigi.mass;
 			float mass_z = 10.0f * tmp_rigi.mass;

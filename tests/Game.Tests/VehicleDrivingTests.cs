@@ -239,8 +239,13 @@ public class VehicleDrivingTests
         Engine.Collide(tlf.gameObject, wall);
         Assert.True(GameGlobals.spielerfahrzeug_zerstoert);
 
+        // Backspace on foot leaves the parked vehicle alone.
+        Press(KeyCode.Backspace);
+        Assert.Equal(Vector3.zero, tlf.rigidbody.velocity);
+
         // One impulse scaled by mass: 5 up and 10 back whatever the weight; not again while it moves.
         tlf.rigidbody.mass = 2000;
+        tlf.inputEnabled = true;
         Press(KeyCode.Backspace);
         Press(KeyCode.Backspace);
         Assert.Equal(5, tlf.rigidbody.velocity.y, 3);
