@@ -30,7 +30,7 @@ public class FireTextureAnimator : MonoBehaviour
         frameTime += (Time.deltaTime * speed);
         // Index is floor(|frameTime|) mod count, e.g. frameTime 23.7 with 4 textures gives frame
         // 3; Abs keeps a negative speed in range.
-        fireplane_renderer.transform.renderer.material.mainTexture = textures[(int)Mathf.Abs(frameTime) % texCount];
+        fireplane_renderer.material.mainTexture = textures[(int)Mathf.Abs(frameTime) % texCount];
     }
 
 }
