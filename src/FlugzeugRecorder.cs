@@ -94,6 +94,8 @@ public class FlugzeugRecorder : MonoBehaviour
 	{
 		recording	= false;
 		keyframes 	= null;
+		time		= 0;
+		countDown	= 0;
 	}
 	
 	// -----------------------------------------------------------------------------

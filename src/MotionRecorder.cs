@@ -69,9 +69,9 @@ public class MotionRecorder : MonoBehaviour
 	public void Reset()
 	{
 		recording = false;
-		// Drops the keys and leaves time and the countdown as they are, so after a reset new keys
-		// continue the old time line.
 		motionKeys = null;
+		time = 0;
+		countDown = 0;
 	}
 	
 	//

@@ -31,8 +31,7 @@ public class VehicleRecorder : MonoBehaviour
 
 	float interval = 0.1f;
 	/// <summary>
-	/// Recording time in seconds. It is never reset, so after Reset the next recording continues
-	/// from the old time.
+	/// Recording time in seconds.
 	/// </summary>
 	float time;
 	/// <summary>
@@ -128,13 +127,14 @@ public class VehicleRecorder : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unity also calls Reset from the editor when the component is added or reset. Only the keys
-	/// are dropped, not time or countDown.
+	/// Unity also calls Reset from the editor when the component is added or reset.
 	/// </summary>
 	public void Reset()
 	{
 		recording = false;
 		keyframes = null;
+		time = 0;
+		countDown = 0;
 	}
 
 	public void StartRecording()
