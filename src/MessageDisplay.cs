@@ -315,9 +315,10 @@ public class MessageDisplay : MonoBehaviour
         float targetAspect = TargetWidth / TargetHeight;
         float windowaspect = (float)Screen.width / (float)Screen.height;
         float scalewidth = windowaspect / targetAspect;
-        // The height scale follows the width ratio to keep 16:9. On windows other than 16:9 the
-        // content is letterboxed, offset vertically by half of the leftover height.
-        float scaleheight = (scalewidth) * Screen.height;
+        // The height scale follows the width ratio to keep 16:9. On windows narrower than 16:9 the
+        // content is letterboxed, offset vertically by half of the leftover height; on wider
+        // windows it is capped at the full screen height.
+        float scaleheight = Mathf.Min((scalewidth) * Screen.height, (float)Screen.height);
 
         GUI.skin = skin;
 

@@ -230,6 +230,7 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static float Min(float a, float b) { return a < b ? a : b; }
         public static float LerpAngle(float a, float b, float t)
         {
             float d = (b - a) % 360f;
