@@ -230,7 +230,7 @@ void Start () {
 					tree_type[i] = (int)((Random.value * 100) % 8);
 					
 					// create X/Z position
-					tree_xpos[i] = xpos_val - MAP_X_LEFT - XRANGE;
+					tree_xpos[i] = xpos_val + MAP_X_LEFT;
 					tree_zpos[i] = zpos_val + MAP_Z_BOTTOM;
 					tree_pos[i] = new Vector3(tree_xpos[i], ground_y_pos, tree_zpos[i]);
 					// No instance exists yet. Update creates it once the camera comes within
@@ -299,7 +299,7 @@ void Start () {
 					grass_type[i] = (int)((Random.value * 100) % 5);
 	
 					// create X/Z position
-					grass_xpos[i] = xpos_val - MAP_X_LEFT - XRANGE;
+					grass_xpos[i] = xpos_val + MAP_X_LEFT;
 					grass_zpos[i] = zpos_val + MAP_Z_BOTTOM;
 					grass_pos[i] = new Vector3(grass_xpos[i], ground_y_pos, grass_zpos[i]);
 	
