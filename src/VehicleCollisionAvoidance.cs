@@ -89,12 +89,16 @@ public class VehicleCollisionAvoidance : MonoBehaviour
 	{
 		GameObject root = GameObject.Find( "AI_Flugzeuge");
 		
-		// All four approach and departure groups must exist; a missing one throws here before the
-		// null checks below are reached.
-		GameObject anflug_01 = root.transform.FindChild("AI_Flugzeuge_Anflug_01").gameObject;
-		GameObject anflug_02 = root.transform.FindChild("AI_Flugzeuge_Anflug_02").gameObject;
-		GameObject abflug_01 = root.transform.FindChild("AI_Flugzeuge_Abflug_01").gameObject;
-		GameObject abflug_02 = root.transform.FindChild("AI_Flugzeuge_Abflug_02").gameObject;
+		if( root == null)
+		{
+			return;
+		}
+		
+		// A missing approach or departure group yields null and is skipped by the checks below.
+		GameObject anflug_01 = FindGroup( root, "AI_Flugzeuge_Anflug_01");
+		GameObject anflug_02 = FindGroup( root, "AI_Flugzeuge_Anflug_02");
+		GameObject abflug_01 = FindGroup( root, "AI_Flugzeuge_Abflug_01");
+		GameObject abflug_02 = FindGroup( root, "AI_Flugzeuge_Abflug_02");
 		
 		if( anflug_01 != null)
 		{
@@ -170,6 +174,13 @@ public class VehicleCollisionAvoidance : MonoBehaviour
 	}
 	
 	//==============================================
+	private GameObject	FindGroup( GameObject root, string name)
+	{
+		Transform t = root.transform.FindChild( name);
+		return t != null ? t.gameObject : null;
+	}
+
+	//==============================================
 	void	Awake()
 	{
 		this.aiObjects = new List<AIObject>();
@@ -201,7 +212,7 @@ public class VehicleCollisionAvoidance : MonoBehaviour
 		// SpeedFactoren zurücksetzen
 		for( int i=0; i<this.aiObjects.Count; i++) 
 		{
-			if( this.aiObjects[ i] == null)
+			if( this.aiObjects[ i] == null || this.aiObjects[ i].gameObject == null)
 			{
 				continue;
 			}
