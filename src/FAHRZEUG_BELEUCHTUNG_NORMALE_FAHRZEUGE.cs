@@ -80,9 +80,9 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 		// The integer Range gives 0..59, so lights come on between 20:30 and 21:29 in minutes of
 		// day (1230..1289). Each vehicle gets its own random time, so traffic does not switch all
 		// at once.
-		light_on_minutes = ((int)Random.Range(0,60)) + ( (20*60) + (30) );
+		light_on_minutes = Random.Range(0,60) + ( (20*60) + (30) );
 		// Lights go off between 7:00 and 7:59 (420..479).
-		light_off_minutes = ((int)Random.Range(0,60)) + (7*60);
+		light_off_minutes = Random.Range(0,60) + (7*60);
 	}
 
 	VisSky visky_system;

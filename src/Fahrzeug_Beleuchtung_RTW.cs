@@ -65,7 +65,7 @@ public class Fahrzeug_Beleuchtung_RTW : MonoBehaviour {
 		
 		// The child names here and below must exist under this transform. Find returns null for a
 		// missing child, and the chained call then throws in Awake.
-		audio_source_martinshorn = (GameObject) transform.Find("sound_martinshorn").gameObject;
+		audio_source_martinshorn = transform.Find("sound_martinshorn").gameObject;
 		martinshorn = (AudioSource) audio_source_martinshorn.GetComponent("AudioSource");
 		// The volume is read only once, so later changes to SfxVolume do not reach a vehicle that
 		// is already spawned.

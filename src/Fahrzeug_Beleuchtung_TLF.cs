@@ -94,7 +94,7 @@ public class Fahrzeug_Beleuchtung_TLF : MonoBehaviour {
 	void Awake() {
 		fahrzeug_renderer = (Renderer) gameObject.GetComponent("Renderer");
 		
-		audio_source_martinshorn = (GameObject) transform.Find("sound_martinshorn").gameObject;
+		audio_source_martinshorn = transform.Find("sound_martinshorn").gameObject;
 		martinshorn = (AudioSource) audio_source_martinshorn.GetComponent("AudioSource");
 		// The volume is read once, so later settings changes do not reach an engine that already
 		// exists.
@@ -128,20 +128,20 @@ public class Fahrzeug_Beleuchtung_TLF : MonoBehaviour {
 		
 		// Every button comes as an on/off pair of objects. ShowButtons keeps exactly one of each
 		// pair active.
-		button_abblendlich_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("abblendlicht_aus").gameObject;
-		button_abblendlich_an = (GameObject) amaturenbrett_std_buttons.transform.Find("abblendlicht_an").gameObject;
-		button_blaulicht_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("blaulicht_aus").gameObject;
-		button_blaulicht_an = (GameObject) amaturenbrett_std_buttons.transform.Find("blaulicht_an").gameObject;
-		button_blinker_links_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("blinker_links_aus").gameObject;
-		button_blinker_links_an = (GameObject) amaturenbrett_std_buttons.transform.Find("blinker_links_an").gameObject;
-		button_blinker_rechts_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("blinker_rechts_aus").gameObject;
-		button_blinker_rechts_an = (GameObject) amaturenbrett_std_buttons.transform.Find("blinker_rechts_an").gameObject;
-		button_warnblinklicht_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("warnblinklicht_aus").gameObject;
-		button_warnblinklicht_an = (GameObject) amaturenbrett_std_buttons.transform.Find("warnblinklicht_an").gameObject;
-		button_martinshorn_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("martinshorn_aus").gameObject;
-		button_martinshorn_an = (GameObject) amaturenbrett_std_buttons.transform.Find("martinshorn_an").gameObject;
-		button_scheinwerfer_aus = (GameObject) amaturenbrett_std_buttons.transform.Find("scheinwerfer_aus").gameObject;
-		button_scheinwerfer_an = (GameObject) amaturenbrett_std_buttons.transform.Find("scheinwerfer_an").gameObject;
+		button_abblendlich_aus = amaturenbrett_std_buttons.transform.Find("abblendlicht_aus").gameObject;
+		button_abblendlich_an = amaturenbrett_std_buttons.transform.Find("abblendlicht_an").gameObject;
+		button_blaulicht_aus = amaturenbrett_std_buttons.transform.Find("blaulicht_aus").gameObject;
+		button_blaulicht_an = amaturenbrett_std_buttons.transform.Find("blaulicht_an").gameObject;
+		button_blinker_links_aus = amaturenbrett_std_buttons.transform.Find("blinker_links_aus").gameObject;
+		button_blinker_links_an = amaturenbrett_std_buttons.transform.Find("blinker_links_an").gameObject;
+		button_blinker_rechts_aus = amaturenbrett_std_buttons.transform.Find("blinker_rechts_aus").gameObject;
+		button_blinker_rechts_an = amaturenbrett_std_buttons.transform.Find("blinker_rechts_an").gameObject;
+		button_warnblinklicht_aus = amaturenbrett_std_buttons.transform.Find("warnblinklicht_aus").gameObject;
+		button_warnblinklicht_an = amaturenbrett_std_buttons.transform.Find("warnblinklicht_an").gameObject;
+		button_martinshorn_aus = amaturenbrett_std_buttons.transform.Find("martinshorn_aus").gameObject;
+		button_martinshorn_an = amaturenbrett_std_buttons.transform.Find("martinshorn_an").gameObject;
+		button_scheinwerfer_aus = amaturenbrett_std_buttons.transform.Find("scheinwerfer_aus").gameObject;
+		button_scheinwerfer_an = amaturenbrett_std_buttons.transform.Find("scheinwerfer_an").gameObject;
 	}
 	
 	// resetet die FZ status

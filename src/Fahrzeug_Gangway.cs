@@ -53,7 +53,7 @@ public class Fahrzeug_Gangway : MonoBehaviour
 		fahrzeug_beleuchtungsscript = (Fahrzeug_Beleuchtung_Normale_Fahrzeuge)GetComponentInChildren(typeof(Fahrzeug_Beleuchtung_Normale_Fahrzeuge));
 		// The sound object carries three AudioSources, indexed by MOTOR_START, MOTOR_RUN and
 		// MOTOR_STOP in component order.
-		motorsound = ((GameObject)transform.Find("body_main/sound_motor").gameObject).GetComponents<AudioSource>();
+		motorsound = transform.Find("body_main/sound_motor").gameObject.GetComponents<AudioSource>();
 		achse1_reifen_links_angle = 0;
 		achse1_reifen_rechts_angle = 0;
 	}

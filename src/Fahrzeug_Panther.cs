@@ -2057,14 +2057,14 @@ public class Fahrzeug_Panther : MonoBehaviour
                 if (vertical_temp > 0f)
                 {
                     brakeTorque = maxBrakeTorque;
-                    if ((double)speed < DIRECTION_CHANGE_THRESHOLD)
+                    if (speed < DIRECTION_CHANGE_THRESHOLD)
                         backwards = false;
                 }
             }
             else if (vertical_temp < 0f)
             {
                 brakeTorque = maxBrakeTorque;
-                if ((double)speed < DIRECTION_CHANGE_THRESHOLD)
+                if (speed < DIRECTION_CHANGE_THRESHOLD)
                     backwards = true;
             }
         }

@@ -96,12 +96,12 @@ public partial class MainCode : MonoBehaviour {
 					// least that many entries.
 					fire_preset = fire_system.fire_preset_list [mission_to_play];
 					fire_info_script = fire_preset.GetComponent<FireInfo>();
-					mission_children = (int) fire_info_script.fire_position.Length;
+					mission_children = fire_info_script.fire_position.Length;
 					// fire_position must not be empty. einsatzort must be at least as long as
 					// fire_position, because both are read with the same index.
 					mission_position = Random.Range(0,mission_children);
 					einsatzort = fire_info_script.einsatzort[mission_position];
-					parent = (Transform) fire_info_script.fire_position [mission_position];
+					parent = fire_info_script.fire_position [mission_position];
 					GameGlobals.alarm_xpos = parent.position.x;
 					GameGlobals.alarm_zpos = parent.position.z;
 					
@@ -191,10 +191,10 @@ public partial class MainCode : MonoBehaviour {
 					
 					fire_preset = fire_system.fire_preset_list [mission_to_play];
 					fire_info_script = fire_preset.GetComponent<FireInfo>();
-					mission_children = (int) fire_info_script.fire_position.Length;
+					mission_children = fire_info_script.fire_position.Length;
 					mission_position = Random.Range(0,mission_children);
 					einsatzort = fire_info_script.einsatzort[mission_position];
-					parent = (Transform) fire_info_script.fire_position [mission_position];
+					parent = fire_info_script.fire_position [mission_position];
 					GameGlobals.alarm_xpos = parent.position.x;
 					GameGlobals.alarm_zpos = parent.position.z;
 					
@@ -290,10 +290,10 @@ public partial class MainCode : MonoBehaviour {
 					GameGlobals.feuer_mission_active = true;
 					fire_preset = fire_system.fire_preset_list [mission_to_play];
 					fire_info_script = fire_preset.GetComponent<FireInfo>();
-					mission_children = (int) fire_info_script.fire_position.Length;
+					mission_children = fire_info_script.fire_position.Length;
 					mission_position = Random.Range(0,mission_children);
 					einsatzort = fire_info_script.einsatzort[mission_position];
-					parent = (Transform) fire_info_script.fire_position [mission_position];
+					parent = fire_info_script.fire_position [mission_position];
 					GameGlobals.alarm_xpos = parent.position.x;
 					GameGlobals.alarm_zpos = parent.position.z;
 					
@@ -314,7 +314,7 @@ public partial class MainCode : MonoBehaviour {
 						fire_preset = fire_system.fire_preset_list [29];
 						fire_info_script = fire_preset.GetComponent<FireInfo>();
 						// Range 0..6, so preset 29 needs at least seven fire positions.
-						parent = (Transform) fire_info_script.fire_position [Random.Range(0,7)];
+						parent = fire_info_script.fire_position [Random.Range(0,7)];
 						CreateMissionText.CreateNewMissionTextNadel(0);
 						nadel_markierung.transform.parent = parent;
 						nadel_markierung.transform.localPosition = new Vector3(0,0,0);
@@ -354,7 +354,7 @@ public partial class MainCode : MonoBehaviour {
 						 case 1: tankwagen = tankwagen_02; break;
 						 default: tankwagen = tankwagen_03; break;
 						}
-						mission_children = (int) tank_mission_system.tankmission_presets.Length;
+						mission_children = tank_mission_system.tankmission_presets.Length;
 						this.current_mission_points = GameGlobals.punkte_panther_betankung;
 						
 						// Repeats until a preset lies at least 500 units from the viewport. At
@@ -363,7 +363,7 @@ public partial class MainCode : MonoBehaviour {
 						while(!do_the_loop)
 						{
 							mission_position = Random.Range(0,mission_children);
-							parent = (Transform) tank_mission_system.tankmission_presets[mission_position];
+							parent = tank_mission_system.tankmission_presets[mission_position];
 							mission_position_simple = new Vector3(GameGlobals.viewport_xpos, GameGlobals.viewport_ypos, GameGlobals.viewport_zpos);
 							distance = Vector3.Distance(mission_position_simple,parent.transform.position);
 							if(distance>=500) do_the_loop = true;
@@ -378,7 +378,7 @@ public partial class MainCode : MonoBehaviour {
 						// Read after parenting, so these are world coordinates.
 						GameGlobals.alarm_xpos = tankwagen.transform.position.x;
 						GameGlobals.alarm_zpos = tankwagen.transform.position.z;
-						parent = (Transform) tankwagen.transform;
+						parent = tankwagen.transform;
 						
 						// Presets 23 and 24 select the fire type by location. No fire is created
 						// for this call inside this method.
@@ -727,7 +727,7 @@ public partial class MainCode : MonoBehaviour {
 			// The wreck is activated before its transform becomes the fire parent.
 			wrack_mission_active_object.SetActiveRecursively(true);
 			fire_info_script = fire_preset.GetComponent<FireInfo>();
-			parent = (Transform) wrack_mission_active_object.transform;
+			parent = wrack_mission_active_object.transform;
 			fire_system.FireSystemCreateFire (fire_preset, parent);
 			GameGlobals.alarm_state = 1;
 		}

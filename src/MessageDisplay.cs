@@ -318,7 +318,7 @@ public class MessageDisplay : MonoBehaviour
         // The height scale follows the width ratio to keep 16:9. On windows narrower than 16:9 the
         // content is letterboxed, offset vertically by half of the leftover height; on wider
         // windows it is capped at the full screen height.
-        float scaleheight = Mathf.Min((scalewidth) * Screen.height, (float)Screen.height);
+        float scaleheight = Mathf.Min(scalewidth * Screen.height, Screen.height);
 
         GUI.skin = skin;
 

@@ -183,8 +183,8 @@ public class MotionRecorder : MonoBehaviour
 					bw.Write(key.controllerVelocity.z);
 					
 					// State
-					bw.Write((byte)key.controllerState);
-					bw.Write((byte)key.controllerSpecial);
+					bw.Write(key.controllerState);
+					bw.Write(key.controllerSpecial);
 				}
 			}
 		}

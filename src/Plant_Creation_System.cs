@@ -205,12 +205,12 @@ void Start () {
 			// random position within the map range
 			xpos_val = Random.value*XRANGE;
 			zpos_val = Random.value*ZRANGE;
-			map_xpos = (int)(((float)xpos_val / XRANGE) * plant_position_map_width);
-			map_zpos = (int)(((float)zpos_val / ZRANGE) * plant_position_map_height);
+			map_xpos = (int)((xpos_val / XRANGE) * plant_position_map_width);
+			map_zpos = (int)((zpos_val / ZRANGE) * plant_position_map_height);
 						
 			if (map_orientation == MAP_ORIENTATION.BOTTOM_VIEW)
 			{
-				Color pixel_val = plant_position_map.GetPixel(((int)(plant_position_map_width - map_xpos)), ((int)(plant_position_map_height - map_zpos)));
+				Color pixel_val = plant_position_map.GetPixel(plant_position_map_width - map_xpos, plant_position_map_height - map_zpos);
 				// Trees need alpha of exactly 1, while grass accepts any non-zero alpha.
 				// Semi-transparent pixels therefore grow grass only.
 				if (pixel_val.a == 1)
@@ -242,7 +242,7 @@ void Start () {
 			}
 			else 
 			{
-				Color pixel_val = plant_position_map.GetPixel((int)map_xpos, (int)(plant_position_map_height - map_zpos));
+				Color pixel_val = plant_position_map.GetPixel(map_xpos, plant_position_map_height - map_zpos);
 				if (pixel_val.a == 1)
 				{
 					// create a random scale for the tree
@@ -288,11 +288,11 @@ void Start () {
 			// random position within the map range
 			xpos_val = Random.value*XRANGE;
 			zpos_val = Random.value*ZRANGE;
-			map_xpos = (int)(((float)xpos_val / XRANGE) * plant_position_map_width);
-			map_zpos = (int)(((float)zpos_val / ZRANGE) * plant_position_map_height);
+			map_xpos = (int)((xpos_val / XRANGE) * plant_position_map_width);
+			map_zpos = (int)((zpos_val / ZRANGE) * plant_position_map_height);
 			if (map_orientation == MAP_ORIENTATION.BOTTOM_VIEW)
 			{
-				Color pixel_val = plant_position_map.GetPixel(((int)(plant_position_map_width - map_xpos)), ((int)(plant_position_map_height - map_zpos)));
+				Color pixel_val = plant_position_map.GetPixel(plant_position_map_width - map_xpos, plant_position_map_height - map_zpos);
 				if (pixel_val.a != 0)
 				{
 					// create object instance type
@@ -312,7 +312,7 @@ void Start () {
 			}
 			else 
 			{
-				Color pixel_val = plant_position_map.GetPixel((int)map_xpos,(int)(plant_position_map_height - map_zpos));
+				Color pixel_val = plant_position_map.GetPixel(map_xpos,plant_position_map_height - map_zpos);
 				if (pixel_val.a != 0)
 				{
 					// create object instance type
