@@ -284,28 +284,28 @@ public class Fahrzeug_Beleuchtung_Einsatzleitung : MonoBehaviour {
 		{
 			fahrzeug_renderer.materials[mat_bremslicht].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_bremslicht].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_bremslicht].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		
 		if(status_blinker_links)
 		{
 			fahrzeug_renderer.materials[mat_blinker_links].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_blinker_links].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_blinker_links].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		
 		if(status_blinker_rechts)
 		{
 			fahrzeug_renderer.materials[mat_blinker_rechts].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_blinker_rechts].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_blinker_rechts].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		
 		if(status_blaulicht_links)
 		{
 			fahrzeug_renderer.materials[mat_blinker_blaulicht_seite1].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_blinker_blaulicht_seite1].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_blinker_blaulicht_seite1].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		blaulicht_rechts1.enabled=status_blaulicht_links;
 		
@@ -313,7 +313,7 @@ public class Fahrzeug_Beleuchtung_Einsatzleitung : MonoBehaviour {
 		{
 			fahrzeug_renderer.materials[mat_blinker_blaulicht_seite2].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_blinker_blaulicht_seite2].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_blinker_blaulicht_seite2].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		blaulicht_links1.enabled=status_blaulicht_rechts;
 		
@@ -321,14 +321,14 @@ public class Fahrzeug_Beleuchtung_Einsatzleitung : MonoBehaviour {
 		{
 			fahrzeug_renderer.materials[mat_rueckfahrscheinwerfer].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_rueckfahrscheinwerfer].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_rueckfahrscheinwerfer].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		
 		if(!status_blinker_rechts && warnblinklicht_onoff)
 		{
 			fahrzeug_renderer.materials[mat_rundumleuchte].color = new Color(1,1,1,1);
 		} else {
-			fahrzeug_renderer.materials[mat_rundumleuchte].color = new Color(0.3f,0.3f,0.3f,1);;
+			fahrzeug_renderer.materials[mat_rundumleuchte].color = new Color(0.3f,0.3f,0.3f,1);
 		}
 		
 		// isPlaying is checked so the clip is not restarted every frame while the siren is on.

@@ -216,7 +216,7 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			{
 				fahrzeug_renderer.materials[mat_bremslicht].color = new Color(1,1,1,1);
 			} else {
-				fahrzeug_renderer.materials[mat_bremslicht].color = new Color(0.3f,0.3f,0.3f,1);;
+				fahrzeug_renderer.materials[mat_bremslicht].color = new Color(0.3f,0.3f,0.3f,1);
 			}
 		}
 		
@@ -225,7 +225,7 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			{
 				fahrzeug_renderer.materials[mat_blinker_links].color = new Color(1,1,1,1);
 			} else {
-				fahrzeug_renderer.materials[mat_blinker_links].color = new Color(0.3f,0.3f,0.3f,1);;
+				fahrzeug_renderer.materials[mat_blinker_links].color = new Color(0.3f,0.3f,0.3f,1);
 			}
 		}
 		
@@ -234,7 +234,7 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			{
 				fahrzeug_renderer.materials[mat_blinker_rechts].color = new Color(1,1,1,1);
 			} else {
-				fahrzeug_renderer.materials[mat_blinker_rechts].color = new Color(0.3f,0.3f,0.3f,1);;
+				fahrzeug_renderer.materials[mat_blinker_rechts].color = new Color(0.3f,0.3f,0.3f,1);
 			}
 		}
 		
@@ -243,7 +243,7 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			{
 				fahrzeug_renderer.materials[mat_warnleuchte_seite1].color = new Color(1,1,1,1);
 			} else {
-				fahrzeug_renderer.materials[mat_warnleuchte_seite1].color = new Color(0.3f,0.3f,0.3f,1);;
+				fahrzeug_renderer.materials[mat_warnleuchte_seite1].color = new Color(0.3f,0.3f,0.3f,1);
 			}
 		}
 		
@@ -252,7 +252,7 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			{
 				fahrzeug_renderer.materials[mat_warnleuchte_seite2].color = new Color(1,1,1,1);
 			} else {
-				fahrzeug_renderer.materials[mat_warnleuchte_seite2].color = new Color(0.3f,0.3f,0.3f,1);;
+				fahrzeug_renderer.materials[mat_warnleuchte_seite2].color = new Color(0.3f,0.3f,0.3f,1);
 			}
 		}
 		
@@ -261,7 +261,7 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			{
 				fahrzeug_renderer.materials[mat_rueckfahrscheinwerfer].color = new Color(1,1,1,1);
 			} else {
-				fahrzeug_renderer.materials[mat_rueckfahrscheinwerfer].color = new Color(0.3f,0.3f,0.3f,1);;
+				fahrzeug_renderer.materials[mat_rueckfahrscheinwerfer].color = new Color(0.3f,0.3f,0.3f,1);
 			}
 		}
 		

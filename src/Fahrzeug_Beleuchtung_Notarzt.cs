@@ -125,14 +125,14 @@ public class Fahrzeug_Beleuchtung_Notarzt : MonoBehaviour {
 			// the left flashes at 1 and 3 and the right at 5 and 7, and the two sides are never
 			// lit together.
 			if(blink_takt_blaulicht_count < 4) {
-				if(((blink_takt_blaulicht_count & 1) == 0) == true) {
+				if((blink_takt_blaulicht_count & 1) == 0) {
 					blink_takt_status_blaulicht_links = false;
 				} else {
 					blink_takt_status_blaulicht_links = true;
 				}
 				blink_takt_status_blaulicht_rechts = false;
 			}else{
-				if(((blink_takt_blaulicht_count & 1) == 0) == true) {
+				if((blink_takt_blaulicht_count & 1) == 0) {
 					blink_takt_status_blaulicht_rechts = false;
 				} else {
 					blink_takt_status_blaulicht_rechts = true;

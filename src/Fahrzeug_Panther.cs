@@ -373,7 +373,6 @@ public class Fahrzeug_Panther : MonoBehaviour
     /// </summary>
     public void fahrzeug_enter()
     {
-        const bool true_temp = true;
         inputEnabled = true;
         motorsound[0].Play();
         this.soundmode_motor = 0;
@@ -396,7 +395,7 @@ public class Fahrzeug_Panther : MonoBehaviour
         this.mesh_cockpit.enabled = true;
         this.mesh_cockpit_lenkrad.enabled = true;
 
-        if (this.fahrzeug_beleuchtungsscript.blinker_links_onoff == true_temp | this.fahrzeug_beleuchtungsscript.blinker_rechts_onoff == true_temp | this.fahrzeug_beleuchtungsscript.warnblinklicht_onoff == true_temp)
+        if (this.fahrzeug_beleuchtungsscript.blinker_links_onoff | this.fahrzeug_beleuchtungsscript.blinker_rechts_onoff | this.fahrzeug_beleuchtungsscript.warnblinklicht_onoff)
         {
             this.blinker_sound.Play();
         }
@@ -689,22 +688,20 @@ public class Fahrzeug_Panther : MonoBehaviour
 
     private void wasser_verbrauch()
     {
-        const bool true_temp = true;
-
         bool reserve = false;
         bool leer = false;
 
 
         // Water is drawn only while some output is active; otherwise both flags are recomputed as
         // false below.
-        if (monitor_mode == 2 | cobra_duese_gross_mode == 1 | cobra_duese_klein_mode == 1 | fahrzeug_beleuchtungsscript.bodenduese_onoff == true_temp)
+        if (monitor_mode == 2 | cobra_duese_gross_mode == 1 | cobra_duese_klein_mode == 1 | fahrzeug_beleuchtungsscript.bodenduese_onoff)
         {
             float wasserverbrauch = 0f;
 
             // The ground nozzles add 2 per second. Of the monitor (20), small nozzle (30) and
             // large nozzle (40) only the first active one in that order is counted. Example:
             // ground nozzles plus monitor draw 22 per second.
-            if (fahrzeug_beleuchtungsscript.bodenduese_onoff == true_temp)
+            if (fahrzeug_beleuchtungsscript.bodenduese_onoff)
             {
                 wasserverbrauch = 2f;
             }
@@ -813,7 +810,6 @@ public class Fahrzeug_Panther : MonoBehaviour
         
     private void panther_main_control()
     {
-        const bool true_temp = true;
 
 
 
@@ -833,7 +829,7 @@ public class Fahrzeug_Panther : MonoBehaviour
                 AudioSource.PlayClipAtPoint(this.blinker_clip, this.gameObject.transform.position, Settings.Instance.SfxVolume);
                 fahrzeug_beleuchtungsscript.blinker_links_onoff = !fahrzeug_beleuchtungsscript.blinker_links_onoff;
                 fahrzeug_beleuchtungsscript.blinker_rechts_onoff = false;
-                if (fahrzeug_beleuchtungsscript.blinker_links_onoff == true_temp)
+                if (fahrzeug_beleuchtungsscript.blinker_links_onoff)
                 {
                     this.blinker_sound.Play();
                 }
@@ -849,7 +845,7 @@ public class Fahrzeug_Panther : MonoBehaviour
                 AudioSource.PlayClipAtPoint(this.blinker_clip, this.gameObject.transform.position, Settings.Instance.SfxVolume);
                 fahrzeug_beleuchtungsscript.blinker_rechts_onoff = !fahrzeug_beleuchtungsscript.blinker_rechts_onoff;
                 fahrzeug_beleuchtungsscript.blinker_links_onoff = false;
-                if (fahrzeug_beleuchtungsscript.blinker_rechts_onoff == true_temp)
+                if (fahrzeug_beleuchtungsscript.blinker_rechts_onoff)
                 {
                     this.blinker_sound.Play();
                 }
@@ -870,7 +866,7 @@ public class Fahrzeug_Panther : MonoBehaviour
 
             // Turning the hazards on clears both single indicators, so only one blink mode is
             // active at a time.
-            if (fahrzeug_beleuchtungsscript.warnblinklicht_onoff == true_temp)
+            if (fahrzeug_beleuchtungsscript.warnblinklicht_onoff)
             {
                 fahrzeug_beleuchtungsscript.blinker_links_onoff = false;
                 fahrzeug_beleuchtungsscript.blinker_rechts_onoff = false;
@@ -898,11 +894,11 @@ public class Fahrzeug_Panther : MonoBehaviour
         // While the water tank is empty this runs every frame. The toggle lands in the else
         // branch, which forces the ground nozzles off and stops their sound, so they cannot stay
         // on without water.
-        if (get_input(KeyCode.M) | GameGlobals.wassertank_leer == true_temp)
+        if (get_input(KeyCode.M) | GameGlobals.wassertank_leer)
         {
             fahrzeug_beleuchtungsscript.bodenduese_onoff = !fahrzeug_beleuchtungsscript.bodenduese_onoff;
 
-            if (fahrzeug_beleuchtungsscript.bodenduese_onoff == true_temp & (GameGlobals.wassertank_leer == false))
+            if (fahrzeug_beleuchtungsscript.bodenduese_onoff & (GameGlobals.wassertank_leer == false))
             {
                 this.sound_bodenduesen.Play();
 
@@ -986,7 +982,7 @@ public class Fahrzeug_Panther : MonoBehaviour
         else if (this.cobras_system_mode == Fahrzeug_Panther.COBRA_SYSTEM_MODE.RUN)
         {
             // An empty water tank forces shutdown just like pressing R.
-            if (get_input(KeyCode.R) | GameGlobals.wassertank_leer == true_temp)
+            if (get_input(KeyCode.R) | GameGlobals.wassertank_leer)
             {
                 this.pumpenmotor_sound[2].Play();
                 this.pumpenmotor_sound[1].Stop();
@@ -1782,7 +1778,7 @@ public class Fahrzeug_Panther : MonoBehaviour
 
                     if (GameGlobals.florian9_tankstand >= GameGlobals.florian9_tankstand_max)
                     {
-                        GameGlobals.florian9_tankstand = GameGlobals.florian9_tankstand_max; ;
+                        GameGlobals.florian9_tankstand = GameGlobals.florian9_tankstand_max;
                     }
                 }
 
@@ -1793,7 +1789,7 @@ public class Fahrzeug_Panther : MonoBehaviour
 
                     if (GameGlobals.florian10_tankstand >= GameGlobals.florian10_tankstand_max)
                     {
-                        GameGlobals.florian10_tankstand = GameGlobals.florian10_tankstand_max; ;
+                        GameGlobals.florian10_tankstand = GameGlobals.florian10_tankstand_max;
                     }
                 }
 
@@ -1804,7 +1800,7 @@ public class Fahrzeug_Panther : MonoBehaviour
 
                     if (GameGlobals.florian11_tankstand >= GameGlobals.florian11_tankstand_max)
                     {
-                        GameGlobals.florian11_tankstand = GameGlobals.florian11_tankstand_max; ;
+                        GameGlobals.florian11_tankstand = GameGlobals.florian11_tankstand_max;
                     }
                 }
 

@@ -145,12 +145,11 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 		}	
 
 	public void fahrzeug_enter () {
-		bool tmp_TRUE = true;
 	//Script Infos
 
 		inputEnabled = true;
 	//Sound	
-		motorsound[soundmode_motor = MOTOR_START].Play();
+		motorsound[MOTOR_START].Play();
 		soundmode_motor = MOTOR_START;
 		sound_counter_motor = 0.0f;
 		
@@ -165,7 +164,7 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 				
 		// Restarts the indicator tick on entry if any indicator or the hazard lights were left on,
 		// because leaving the vehicle stopped it.
-		if (fahrzeug_beleuchtungsscript.blinker_links_onoff == tmp_TRUE  | fahrzeug_beleuchtungsscript.blinker_rechts_onoff == tmp_TRUE  | fahrzeug_beleuchtungsscript.warnblinklicht_onoff == tmp_TRUE ) {
+		if (fahrzeug_beleuchtungsscript.blinker_links_onoff | fahrzeug_beleuchtungsscript.blinker_rechts_onoff | fahrzeug_beleuchtungsscript.warnblinklicht_onoff) {
 			blinker_sound.Play();
 			}
 	}
@@ -217,7 +216,7 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 			sound_counter_motor += Time.deltaTime * 4;
 			
 			if (sound_counter_motor >= 1.00) {
-				motorsound[soundmode_motor = MOTOR_RUN].Play();
+				motorsound[MOTOR_RUN].Play();
 				sound_counter_motor = 0.0f;
 				soundmode_motor = MOTOR_RUN;
 				}

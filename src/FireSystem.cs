@@ -519,7 +519,7 @@ public class FireSystem : MonoBehaviour
         }
 
         //Berechnungstabelle der Feuerbranddistanzen erstellen
-        float x1,y1,z1,x2,y2,z2,start_distance,distance_delta;
+        float x1,y1,z1,x2,y2,z2,start_distance;
         {
             // Heat coupling falls off as 5 / distance and is cut to zero at 3 units or more. For
             // example, 1 unit apart gives 5, 2.5 units apart gives 2.
@@ -543,8 +543,7 @@ public class FireSystem : MonoBehaviour
                     }
                     else
                     {
-                        distance_delta = start_distance;
-                        fire_heating_table[j *MAX_FIRE_PLANES + k] = (5.0f/distance_delta);
+                        fire_heating_table[j *MAX_FIRE_PLANES + k] = (5.0f/start_distance);
                     }
                 }
             }

@@ -15,9 +15,6 @@ public partial class MainCode : MonoBehaviour {
 	private void create_alarm()
 	{
 		float distance;
-		// Never changes, so it is simply the constant true. Lines 1064 and 1077 compare the alarm
-		// flags against it.
-		bool unterstuetzende_fahrzeuge = true;
 		
 		// No new calls while the gates are being closed.
 		if(GameGlobals.close_all_gates) return;
@@ -1185,7 +1182,7 @@ public partial class MainCode : MonoBehaviour {
 		
 		// Both sides compare against true. The gates open and characters are gathered when there
 		// is a large turnout or support vehicles, so small calls without support skip this.
-		if(GameGlobals.alarm_grosseinsatz==unterstuetzende_fahrzeuge || GameGlobals.alarm_unterstuetzende_fahrzeuge==unterstuetzende_fahrzeuge) 
+		if(GameGlobals.alarm_grosseinsatz || GameGlobals.alarm_unterstuetzende_fahrzeuge) 
 		{
 			GameGlobals.open_all_gates = true;
 			get_characters();
@@ -1202,7 +1199,7 @@ public partial class MainCode : MonoBehaviour {
 		einsatzradius.transform.position = new Vector3(GameGlobals.alarm_xpos,0.1f,GameGlobals.alarm_zpos);
 		// A large turnout uses the wide radius; everything else, including calls with support
 		// only, uses the small one.
-		if(GameGlobals.alarm_grosseinsatz==unterstuetzende_fahrzeuge) einsatzradius.transform.localScale = new Vector3(DISTANZ_GROSSEINSATZ,DISTANZ_GROSSEINSATZ,DISTANZ_GROSSEINSATZ);
+		if(GameGlobals.alarm_grosseinsatz) einsatzradius.transform.localScale = new Vector3(DISTANZ_GROSSEINSATZ,DISTANZ_GROSSEINSATZ,DISTANZ_GROSSEINSATZ);
 		else einsatzradius.transform.localScale = new Vector3(DISTANZ_KLEINER_EINSATZ,DISTANZ_KLEINER_EINSATZ,DISTANZ_KLEINER_EINSATZ);
 
 		GameGlobals.event_erzeugt = false;

@@ -5,7 +5,6 @@ public partial class MainCode : MonoBehaviour
 	// Update is called once per frame
 	private void  Update ()
 	{
-			bool db = true;
 			// Cleared every frame; only the branches that switch the player body or mode set it
 			// again, so it holds true for just the one frame in which the switch happened.
 			GameGlobals.player_mode_has_changed = false;// setup for main game functions!

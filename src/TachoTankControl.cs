@@ -74,8 +74,6 @@ public class TachoTankControl : MonoBehaviour {
 	
 	void Update() 
 	{	
-		// Stays true; used only as the comparison value for tlfTrue.
-		bool temp = true;
 		float parameter = 0;
 		float speed = 0;
 		
@@ -195,8 +193,8 @@ public class TachoTankControl : MonoBehaviour {
 		
 		//Löschwasserbehälter
 		if((GameGlobals.player_mode==GameGlobals.Player_Mode.LAUFEN && GameGlobals.player_using==GameGlobals.PLAYER_USING.FIRE_HOSE) ||
-				(GameGlobals.player_mode==GameGlobals.Player_Mode.FAHRZEUG_INSIDE && tlfTrue == temp) ||
-				(GameGlobals.player_mode==GameGlobals.Player_Mode.FAHRZEUG_OUTSIDE && tlfTrue == temp))
+				(GameGlobals.player_mode==GameGlobals.Player_Mode.FAHRZEUG_INSIDE && tlfTrue) ||
+				(GameGlobals.player_mode==GameGlobals.Player_Mode.FAHRZEUG_OUTSIDE && tlfTrue))
 		{
 			// On the frame the gauge is activated the else-if chain is skipped, so parameter keeps
 			// the fuel value left from the branch above for one frame.

@@ -372,8 +372,7 @@ public class Settings
     /// </summary>
     public string GetVideoModeDesc(Resolution resolution)
     {
-        int width = resolution.width;
-        return width.ToString() + " x " + resolution.height.ToString();
+        return resolution.width.ToString() + " x " + resolution.height.ToString();
     }
 
     private string UTF8ByteArrayToString(byte[] characters)
