@@ -108,7 +108,7 @@ public class Fahrzeug_Notarzt : MonoBehaviour
 			{
 				motorsound[MOTOR_RUN].Play();
 				sound_counter_motor = 0;
-				soundmode_motor = 1;
+				soundmode_motor = MOTOR_RUN;
 			}
 		}
 		if (soundmode_motor == MOTOR_RUN)

@@ -140,9 +140,9 @@ public class Fahrzeug_Panther : MonoBehaviour
         blinker_sound = audio_source_blinker.GetComponent<AudioSource>();
         // Every audio source takes the SFX volume once here; later changes to the setting are not
         // applied to them.
-        motorsound[1].volume = Settings.Instance.SfxVolume;
-        motorsound[0].volume = Settings.Instance.SfxVolume;
-        motorsound[2].volume = Settings.Instance.SfxVolume;
+        motorsound[MOTOR_RUN].volume = Settings.Instance.SfxVolume;
+        motorsound[MOTOR_START].volume = Settings.Instance.SfxVolume;
+        motorsound[MOTOR_STOP].volume = Settings.Instance.SfxVolume;
         blinker_sound.volume = Settings.Instance.SfxVolume;
         pumpenmotor_sound[1].volume = Settings.Instance.SfxVolume;
         pumpenmotor_sound[0].volume = Settings.Instance.SfxVolume;
@@ -297,8 +297,8 @@ public class Fahrzeug_Panther : MonoBehaviour
 
         // Input is disabled first, so nothing read this frame can restart a sound or a mode.
         inputEnabled = false;
-        motorsound[1].Stop();
-        motorsound[2].Stop();
+        motorsound[MOTOR_RUN].Stop();
+        motorsound[MOTOR_STOP].Stop();
         pumpenmotor_sound[1].Stop();
         pumpenmotor_sound[0].Stop();
         pumpenmotor_sound[2].Stop();
@@ -374,8 +374,8 @@ public class Fahrzeug_Panther : MonoBehaviour
     public void fahrzeug_enter()
     {
         inputEnabled = true;
-        motorsound[0].Play();
-        this.soundmode_motor = 0;
+        motorsound[MOTOR_START].Play();
+        this.soundmode_motor = MOTOR_START;
         this.sound_counter_motor = 0.0f;
         this.sound_counter_pumpenmotor = 0.0f;
         this.mesh_body_main.enabled = false;
@@ -423,10 +423,10 @@ public class Fahrzeug_Panther : MonoBehaviour
             inputEnabled = false;
             this.first_person_controller.transform.position = exit_pos_temp;
             this.first_person_controller.transform.rotation = exit_rot_temp;
-            this.motorsound[1].Stop();
+            this.motorsound[MOTOR_RUN].Stop();
             // The motor stop clip is played on exit, and the soundmode of -1 stops the pitch
             // updates in sound_control.
-            this.motorsound[2].Play();
+            this.motorsound[MOTOR_STOP].Play();
             this.blinker_sound.Stop();
             this.soundmode_motor = -1;
             this.mesh_cockpit.enabled = false;
@@ -457,26 +457,26 @@ public class Fahrzeug_Panther : MonoBehaviour
     private void sound_control()
     {
         //startsound des Fahrzeugs
-        if (this.soundmode_motor == 0)
+        if (this.soundmode_motor == MOTOR_START)
         {
             // Times 4 means the start clip phase lasts 0.25 s before the running loop takes over.
             this.sound_counter_motor = this.sound_counter_motor + Time.deltaTime * 4;
 
             if (this.sound_counter_motor >= 1.0f)
             {
-                this.motorsound[1].Play();
+                this.motorsound[MOTOR_RUN].Play();
                 this.sound_counter_motor = 0.0f;
-                this.soundmode_motor = 1;
+                this.soundmode_motor = MOTOR_RUN;
             }
         }
 
 
         //bei soundmode_motor = 1 ist der Soundverlauf der Fahrt des Fahrzeugs
-        if (this.soundmode_motor == 1)
+        if (this.soundmode_motor == MOTOR_RUN)
         {
             // The running pitch rises from 0.7 with the squared speed relative to the squared
             // maxSpeed. At a squared speed of 400 with maxSpeed 20, that adds 0.35.
-            this.motorsound[1].pitch = 0.7f + (speed / (maxSpeed * maxSpeed)) * 0.35f;
+            this.motorsound[MOTOR_RUN].pitch = 0.7f + (speed / (maxSpeed * maxSpeed)) * 0.35f;
         }
 
         //startsound der Pumpe
@@ -2032,8 +2032,8 @@ public class Fahrzeug_Panther : MonoBehaviour
         //The check for the sound of the car on empty tankstand
         if (GameGlobals.kraftstofftank_leer && speed < 0.5f)
         {
-            motorsound[1].Stop();
-            motorsound[2].Play();
+            motorsound[MOTOR_RUN].Stop();
+            motorsound[MOTOR_STOP].Play();
             return;
         }
 

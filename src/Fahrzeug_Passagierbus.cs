@@ -103,7 +103,7 @@ public class Fahrzeug_Passagierbus : MonoBehaviour
 	public void fahrzeug_enter()
 	{
 		inputEnabled=true;
-		motorsound[0].Play();
+		motorsound[MOTOR_START].Play();
 		soundmode_motor=MOTOR_START;
 		sound_counter_motor=0.0f;
 	}
@@ -127,8 +127,8 @@ public class Fahrzeug_Passagierbus : MonoBehaviour
 			first_person_controller.transform.position=exitPosition;
 			first_person_controller.transform.rotation=exitRotation;
 			
-			motorsound[1].Stop();
-			motorsound[2].Play();
+			motorsound[MOTOR_RUN].Stop();
+			motorsound[MOTOR_STOP].Play();
 			// -1 stops SoundControl from touching any motor sound while the vehicle is empty.
 			soundmode_motor=-1;
 			

@@ -98,7 +98,7 @@ public class Fahrzeug_RTW : MonoBehaviour
 	public void fahrzeug_enter()
 	{
 		inputEnabled=true;
-		motorsound[0].Play();
+		motorsound[MOTOR_START].Play();
 		soundmode_motor=MOTOR_START;
 		sound_counter_motor=0.0f;
 	}
@@ -122,8 +122,8 @@ public class Fahrzeug_RTW : MonoBehaviour
 			first_person_controller.transform.position=exitPosition;
 			first_person_controller.transform.rotation=exitRotation;
 			
-			motorsound[1].Stop();
-			motorsound[2].Play();
+			motorsound[MOTOR_RUN].Stop();
+			motorsound[MOTOR_STOP].Play();
 			// -1 leaves all motor sounds untouched until the next entry.
 			soundmode_motor=-1;
 			

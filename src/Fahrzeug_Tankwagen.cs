@@ -94,7 +94,7 @@ public class Fahrzeug_Tankwagen : MonoBehaviour {
 	public void fahrzeug_enter() {
 		inputEnabled = true;
 		
-		motorsound[0].Play();
+		motorsound[MOTOR_START].Play();
 		soundmode_motor = MOTOR_START;
 		sound_counter_motor = 0.0f;
 	}
@@ -115,8 +115,8 @@ public class Fahrzeug_Tankwagen : MonoBehaviour {
 			first_person_controller.transform.position = exit_position;
 			first_person_controller.transform.rotation = exit_orientation;
 			
-			motorsound[1].Stop();
-			motorsound[2].Play();
+			motorsound[MOTOR_RUN].Stop();
+			motorsound[MOTOR_STOP].Play();
 			// Silences the state machine so SoundControl stops adjusting the pitch after leaving.
 			soundmode_motor = -1;
 			
@@ -134,7 +134,7 @@ public class Fahrzeug_Tankwagen : MonoBehaviour {
 		if(soundmode_motor == MOTOR_START) {
 			sound_counter_motor += Time.deltaTime * 4.0f;
 			if(sound_counter_motor >= 1.0f) {
-				motorsound[1].Play();
+				motorsound[MOTOR_RUN].Play();
 				sound_counter_motor = 0.0f;
 				soundmode_motor = MOTOR_RUN;
 			}
@@ -144,7 +144,7 @@ public class Fahrzeug_Tankwagen : MonoBehaviour {
 		if(soundmode_motor == MOTOR_RUN) {
 			// Pitch rises linearly with squared speed: 0.7 at standstill, 1.05 at maxSpeed; 10 m/s
 			// with maxSpeed 20 gives 0.7 + 0.25 * 0.35 = 0.7875.
-			motorsound[1].pitch = 0.7f + (speed / (maxSpeed * maxSpeed) * 0.35f);
+			motorsound[MOTOR_RUN].pitch = 0.7f + (speed / (maxSpeed * maxSpeed) * 0.35f);
 		}
 	}
 	

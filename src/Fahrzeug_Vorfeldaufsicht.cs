@@ -90,7 +90,7 @@ public class Fahrzeug_Vorfeldaufsicht : MonoBehaviour {
 	public void fahrzeug_enter() {
 		inputEnabled = true;
 		
-		motorsound[0].Play();
+		motorsound[MOTOR_START].Play();
 		soundmode_motor = MOTOR_START;
 		sound_counter_motor = 0.0f;
 	}
@@ -111,8 +111,8 @@ public class Fahrzeug_Vorfeldaufsicht : MonoBehaviour {
 			first_person_controller.transform.position = exit_position;
 			first_person_controller.transform.rotation = exit_orientation;
 			
-			motorsound[1].Stop();
-			motorsound[2].Play();
+			motorsound[MOTOR_RUN].Stop();
+			motorsound[MOTOR_STOP].Play();
 			// Silences the state machine so SoundControl stops adjusting the pitch after leaving.
 			soundmode_motor = -1;
 			
@@ -130,7 +130,7 @@ public class Fahrzeug_Vorfeldaufsicht : MonoBehaviour {
 		if(soundmode_motor == MOTOR_START) {
 			sound_counter_motor += Time.deltaTime * 4.0f;
 			if(sound_counter_motor >= 1.0f) {
-				motorsound[1].Play();
+				motorsound[MOTOR_RUN].Play();
 				sound_counter_motor = 0.0f;
 				soundmode_motor = MOTOR_RUN;
 			}
@@ -139,7 +139,7 @@ public class Fahrzeug_Vorfeldaufsicht : MonoBehaviour {
 		// Sound: Motor laufen
 		if(soundmode_motor == MOTOR_RUN) {
 			// Pitch rises linearly with squared speed: 0.7 at standstill, 1.05 at maxSpeed.
-			motorsound[1].pitch = 0.7f + (speed / (maxSpeed * maxSpeed) * 0.35f);
+			motorsound[MOTOR_RUN].pitch = 0.7f + (speed / (maxSpeed * maxSpeed) * 0.35f);
 		}
 	}
 	

@@ -72,9 +72,9 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 		blinker_sound = audio_source_blinker.GetComponent<AudioSource>();
 		// The three motor sources are taken in component order as start, run and stop, matching
 		// MOTOR_START, MOTOR_RUN and MOTOR_STOP.
-		motorsound[1].volume = Settings.Instance.SfxVolume;
-		motorsound[0].volume = Settings.Instance.SfxVolume;
-		motorsound[2].volume = Settings.Instance.SfxVolume;
+		motorsound[MOTOR_RUN].volume = Settings.Instance.SfxVolume;
+		motorsound[MOTOR_START].volume = Settings.Instance.SfxVolume;
+		motorsound[MOTOR_STOP].volume = Settings.Instance.SfxVolume;
 		blinker_sound.volume = Settings.Instance.SfxVolume;
 
 		mesh_body_main = transform.Find ("body_main").gameObject.GetComponent<MeshRenderer>();
@@ -109,8 +109,8 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 
 	public void reset(){
 		inputEnabled = false;
-		motorsound[1].Stop();
-		motorsound[2].Stop();
+		motorsound[MOTOR_RUN].Stop();
+		motorsound[MOTOR_STOP].Stop();
 		blinker_sound.Stop();
 		soundmode_motor = -1;
 
@@ -182,8 +182,8 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 			inputEnabled = false;
 			first_person_controller.transform.position = exit_pos;
 			first_person_controller.transform.rotation = exit_rot;
-			motorsound[1].Stop();
-			motorsound[2].Play();
+			motorsound[MOTOR_RUN].Stop();
+			motorsound[MOTOR_STOP].Play();
 			blinker_sound.Stop();
 			soundmode_motor = -1;
 
@@ -425,8 +425,8 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 		/////////////////////////////////
 
 		if (GameGlobals.kraftstofftank_leer == true && speed < 0.5) {
-			motorsound[1].Stop();
-			motorsound[2].Play();	
+			motorsound[MOTOR_RUN].Stop();
+			motorsound[MOTOR_STOP].Play();	
 			return;		
 			}
 

@@ -338,7 +338,7 @@ public class FlugzeugPlayer : MonoBehaviour
 		wheels				= null;
         switch(flugzeugType)
         {
-            case 1: // Antonov
+            case (int)FlugzeugRecorder.FlugzeugType.Antonov:
                 wheels = new Transform[3];
                 wheels[0] = transform.FindChild("body_main/achse1_reifen");
                 wheels[1] = transform.FindChild("body_main/achse2_reifen");
@@ -346,7 +346,7 @@ public class FlugzeugPlayer : MonoBehaviour
                 fahrwerk = transform.FindChild("body_main/fahrwerk_vorne");
                 break;
 
-            case 2: // B747
+            case (int)FlugzeugRecorder.FlugzeugType.Boeing747:
                 wheels = new Transform[5];
                 wheels[0] = transform.FindChild("body_main/achse1_reifen");
                 wheels[1] = transform.FindChild("body_main/achse2_reifen");
@@ -356,7 +356,7 @@ public class FlugzeugPlayer : MonoBehaviour
                 fahrwerk = transform.FindChild("body_main/fahrwerk_vorne");
                 break;
 
-            case 3: // BAE Jumbo
+            case (int)FlugzeugRecorder.FlugzeugType.BAE146:
                 wheels = new Transform[2];
                 wheels[0] = transform.FindChild("body_main/achse1_reifen");
                 wheels[1] = transform.FindChild("body_main/achse2_reifen");

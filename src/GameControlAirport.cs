@@ -458,7 +458,7 @@ public class GameControlAirport : MonoBehaviour {
 			else if (a.mode == 301) {
 				if (GameGlobals.notlandung_mission_done) {
 					// und weg das ding
-					SetGleitwinkelFeuerStatus(a.anflugUnfallort, 0);
+					SetGleitwinkelFeuerStatus(a.anflugUnfallort, GameGlobals.gleitwinkel_feuer_status_off);
 					a.anflugGO.SetActiveRecursively(false);
 					// The runway is held through the whole emergency mission.
 					landebahnFrei[a.bahn] = true;
@@ -538,7 +538,7 @@ public class GameControlAirport : MonoBehaviour {
 					// has parked yet.
 					if (a.freigabeTime >= 20.0f) {
 						// freigabe hat sich wieder beruhigt
-						SetGleitwinkelFeuerStatus(a.anflugUnfallort, 0);
+						SetGleitwinkelFeuerStatus(a.anflugUnfallort, GameGlobals.gleitwinkel_feuer_status_off);
 						a.freigabeFlag = true;
 						landebahnFrei[a.bahn] = true;
 

@@ -58,8 +58,8 @@ public class HelicopterOverflight : MonoBehaviour
 		yrot = Random.Range (0.0f, 360.0f);
 		// Converts degrees to radians and gives the heading as a unit vector, scaled below to 30
 		// units per second along yrot.
-		xadd = Mathf.Sin (0.017453292f * yrot);
-		zadd = Mathf.Cos (0.017453292f * yrot);
+		xadd = Mathf.Sin (Mathf.Deg2Rad * yrot);
+		zadd = Mathf.Cos (Mathf.Deg2Rad * yrot);
 
 		xadd *= 30.0f;
 		zadd *= 30.0f;

@@ -131,17 +131,17 @@ public partial class  MainCode : MonoBehaviour {
 		
 		GameGlobals.nadel_aktiviert = false;
 		
-		alarmierte_fahrzeuge[0] = false;
-		alarmierte_fahrzeuge[1] = false;
-		alarmierte_fahrzeuge[2] = false;
-		alarmierte_fahrzeuge[3] = false;
-		alarmierte_fahrzeuge[4] = false;
-		alarmierte_fahrzeuge[5] = false;
-		alarmierte_fahrzeuge[6] = false;
-		alarmierte_fahrzeuge[7] = false;
-		alarmierte_fahrzeuge[8] = false;
-		alarmierte_fahrzeuge[9] = false;
-		alarmierte_fahrzeuge[10] = false;
+		alarmierte_fahrzeuge[FLORIAN_1] = false;
+		alarmierte_fahrzeuge[FLORIAN_2] = false;
+		alarmierte_fahrzeuge[FLORIAN_3] = false;
+		alarmierte_fahrzeuge[FLORIAN_4] = false;
+		alarmierte_fahrzeuge[FLORIAN_5] = false;
+		alarmierte_fahrzeuge[FLORIAN_6] = false;
+		alarmierte_fahrzeuge[FLORIAN_7] = false;
+		alarmierte_fahrzeuge[FLORIAN_8] = false;
+		alarmierte_fahrzeuge[FLORIAN_9] = false;
+		alarmierte_fahrzeuge[FLORIAN_10] = false;
+		alarmierte_fahrzeuge[FLORIAN_11] = false;
 		
 		// This must come before the state checks below, which branch on main_game_state.
 		if(skip_tutorial == true)
@@ -162,26 +162,26 @@ public partial class  MainCode : MonoBehaviour {
 			GameGlobals.spieltage = 0;
 			GameGlobals.unfallfreieTage = 0;
 			
-			GameGlobals.florian1_tankstand = 60.0f;
-			GameGlobals.florian2_tankstand = 60.0f;
+			GameGlobals.florian1_tankstand = GameGlobals.florian1_tankstand_max;
+			GameGlobals.florian2_tankstand = GameGlobals.florian2_tankstand_max;
 			
-			GameGlobals.florian3_tankstand = 120.0f;
-			GameGlobals.florian4_tankstand = 120.0f;
-			GameGlobals.florian5_tankstand = 120.0f;
-			GameGlobals.florian6_tankstand = 120.0f;
+			GameGlobals.florian3_tankstand = GameGlobals.florian3_tankstand_max;
+			GameGlobals.florian4_tankstand = GameGlobals.florian4_tankstand_max;
+			GameGlobals.florian5_tankstand = GameGlobals.florian5_tankstand_max;
+			GameGlobals.florian6_tankstand = GameGlobals.florian6_tankstand_max;
 			
-			GameGlobals.florian9_tankstand = 120.0f;
-			GameGlobals.florian10_tankstand = 120.0f;
-			GameGlobals.florian11_tankstand = 120.0f;
+			GameGlobals.florian9_tankstand = GameGlobals.florian9_tankstand_max;
+			GameGlobals.florian10_tankstand = GameGlobals.florian10_tankstand_max;
+			GameGlobals.florian11_tankstand = GameGlobals.florian11_tankstand_max;
 			
-			GameGlobals.florian3_wasserfuellstand = 8000.0f;
-			GameGlobals.florian4_wasserfuellstand = 8000.0f;
-			GameGlobals.florian5_wasserfuellstand = 8000.0f;
-			GameGlobals.florian6_wasserfuellstand = 8000.0f;
+			GameGlobals.florian3_wasserfuellstand = GameGlobals.florian3_wasserfuellstand_max;
+			GameGlobals.florian4_wasserfuellstand = GameGlobals.florian4_wasserfuellstand_max;
+			GameGlobals.florian5_wasserfuellstand = GameGlobals.florian5_wasserfuellstand_max;
+			GameGlobals.florian6_wasserfuellstand = GameGlobals.florian6_wasserfuellstand_max;
 			
-			GameGlobals.florian9_wasserfuellstand = 12000.0f;
-			GameGlobals.florian10_wasserfuellstand = 12000.0f;
-			GameGlobals.florian11_wasserfuellstand = 12000.0f;
+			GameGlobals.florian9_wasserfuellstand = GameGlobals.florian9_wasserfuellstand_max;
+			GameGlobals.florian10_wasserfuellstand = GameGlobals.florian10_wasserfuellstand_max;
+			GameGlobals.florian11_wasserfuellstand = GameGlobals.florian11_wasserfuellstand_max;
 		}
 		
 		// The tutorial always starts at 9:00 with fixed weather and no standard HUD, so it plays

@@ -1155,39 +1155,39 @@ public partial class MainCode : MonoBehaviour
 					
 					//-------------
 					// neuer RANG
-					if(GameGlobals.score >= 1000 && GameGlobals.rang == 0)
+					if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[1] && GameGlobals.rang == 0)
 					{
 						GameGlobals.rang = 1;
 						// score_reset is set only on a rank-up, and it is cleared above on every
 						// other day.
 						GameGlobals.score_reset = true;
 					}
-					else if(GameGlobals.score >= 2500 && GameGlobals.rang == 1)
+					else if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[2] && GameGlobals.rang == 1)
 					{
 						GameGlobals.rang = 2;
 						GameGlobals.score_reset = true;
 					}
-					else if(GameGlobals.score >= 5000 && GameGlobals.rang == 2)
+					else if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[3] && GameGlobals.rang == 2)
 					{			
 						GameGlobals.rang = 3;
 						GameGlobals.score_reset = true;
 					}
-					else if(GameGlobals.score >= 10000 && GameGlobals.rang == 3)
+					else if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[4] && GameGlobals.rang == 3)
 					{
 						GameGlobals.rang = 4;
 						GameGlobals.score_reset = true;
 					}
-					else if(GameGlobals.score >= 25000 && GameGlobals.rang == 4)
+					else if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[5] && GameGlobals.rang == 4)
 					{
 						GameGlobals.rang = 5;
 						GameGlobals.score_reset = true;
 					}
-					else if(GameGlobals.score >= 50000 && GameGlobals.rang == 5)
+					else if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[6] && GameGlobals.rang == 5)
 					{
 						GameGlobals.rang = 6;
 						GameGlobals.score_reset = true;
 					}
-					else if(GameGlobals.score >= 100000 && GameGlobals.rang == 6)
+					else if(GameGlobals.score >= GameGlobals.PUNKTE_RANG[7] && GameGlobals.rang == 6)
 					{
 						GameGlobals.rang = 7;
 						GameGlobals.score_reset = true;
@@ -1380,17 +1380,17 @@ public partial class MainCode : MonoBehaviour
 
 					// Indices 0 to 10 of alarmierte_fahrzeuge map to vehicles florian1 to
 					// florian11, so the array needs at least 11 entries.
-					debugflag_alarmierung_florian1 = alarmierte_fahrzeuge[0];
-					debugflag_alarmierung_florian2 = alarmierte_fahrzeuge[1];
-					debugflag_alarmierung_florian3 = alarmierte_fahrzeuge[2];
-					debugflag_alarmierung_florian4 = alarmierte_fahrzeuge[3];
-					debugflag_alarmierung_florian5 = alarmierte_fahrzeuge[4];
-					debugflag_alarmierung_florian6 = alarmierte_fahrzeuge[5];
-					debugflag_alarmierung_florian7 = alarmierte_fahrzeuge[6];
-					debugflag_alarmierung_florian8 = alarmierte_fahrzeuge[7];
-					debugflag_alarmierung_florian9 = alarmierte_fahrzeuge[8];
-					debugflag_alarmierung_florian10 = alarmierte_fahrzeuge[9];
-					debugflag_alarmierung_florian11 = alarmierte_fahrzeuge[10];
+					debugflag_alarmierung_florian1 = alarmierte_fahrzeuge[FLORIAN_1];
+					debugflag_alarmierung_florian2 = alarmierte_fahrzeuge[FLORIAN_2];
+					debugflag_alarmierung_florian3 = alarmierte_fahrzeuge[FLORIAN_3];
+					debugflag_alarmierung_florian4 = alarmierte_fahrzeuge[FLORIAN_4];
+					debugflag_alarmierung_florian5 = alarmierte_fahrzeuge[FLORIAN_5];
+					debugflag_alarmierung_florian6 = alarmierte_fahrzeuge[FLORIAN_6];
+					debugflag_alarmierung_florian7 = alarmierte_fahrzeuge[FLORIAN_7];
+					debugflag_alarmierung_florian8 = alarmierte_fahrzeuge[FLORIAN_8];
+					debugflag_alarmierung_florian9 = alarmierte_fahrzeuge[FLORIAN_9];
+					debugflag_alarmierung_florian10 = alarmierte_fahrzeuge[FLORIAN_10];
+					debugflag_alarmierung_florian11 = alarmierte_fahrzeuge[FLORIAN_11];
 
 					if(Input.GetKeyDown(KeyCode.PageUp))
 					{

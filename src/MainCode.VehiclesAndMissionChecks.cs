@@ -111,7 +111,7 @@ public partial class MainCode : MonoBehaviour
 		// gets its autopilot turned off, its lights reset, both engine sounds stopped, and is then
 		// parked at its bay facing 180 degrees. The bay positions must match the ones used for the
 		// player's own vehicle further down.
-		if (alarmierte_fahrzeuge[0] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_1] == true)
 		{
 			ai_fahrzeug_einsatzleitung_florian_01.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_einsatzleitung_florian_01.GetComponent<VehiclePlayer>().enabled = false;	
@@ -124,7 +124,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_einsatzleitung_florian_01.transform.position = new Vector3 (193.924f, 0f, 106.3634f);
 			ai_fahrzeug_einsatzleitung_florian_01.transform.localEulerAngles = new Vector3 (0f,180,0f);
 		}
-		if (alarmierte_fahrzeuge[1] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_2] == true)
 		{
 			ai_fahrzeug_einsatzleitung_florian_02.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_einsatzleitung_florian_02.GetComponent<VehiclePlayer>().enabled = false;
@@ -135,7 +135,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_einsatzleitung_florian_02.transform.position = new Vector3 (198.5438f, 0f, 106.0851f);
 			ai_fahrzeug_einsatzleitung_florian_02.transform.localEulerAngles = new Vector3 (0f,180,0f);
 		}
-		if (alarmierte_fahrzeuge[2] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_3] == true)
 		{
 			ai_fahrzeug_tlf_florian_03.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_tlf_florian_03.GetComponent<VehiclePlayer>().enabled = false;
@@ -146,7 +146,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_tlf_florian_03.transform.position = new Vector3 (203.6992f, 0f, 106.7675f);
 			ai_fahrzeug_tlf_florian_03.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[3] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_4] == true)
 		{
 			ai_fahrzeug_tlf_florian_04.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_tlf_florian_04.GetComponent<VehiclePlayer>().enabled = false;
@@ -157,7 +157,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_tlf_florian_04.transform.position = new Vector3 (208.4828f, 0f, 106.9558f);
 			ai_fahrzeug_tlf_florian_04.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[4] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_5] == true)
 		{
 			ai_fahrzeug_tlf_florian_05.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_tlf_florian_05.GetComponent<VehiclePlayer>().enabled = false;
@@ -168,7 +168,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_tlf_florian_05.transform.position = new Vector3 (213.3485f, 0f, 106.854f);
 			ai_fahrzeug_tlf_florian_05.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[5] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_6] == true)
 		{
 			ai_fahrzeug_tlf_florian_06.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_tlf_florian_06.GetComponent<VehiclePlayer>().enabled = false;
@@ -179,7 +179,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_tlf_florian_06.transform.position = new Vector3 (218.2129f, 0f, 107.2396f);
 			ai_fahrzeug_tlf_florian_06.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[6] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_7] == true)
 		{
 			ai_fahrzeug_rtw_florian_07.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_rtw_florian_07.GetComponent<VehiclePlayer>().enabled = false;
@@ -190,7 +190,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_rtw_florian_07.transform.position = new Vector3 (222.9899f, 0f, 105.9343f);
 			ai_fahrzeug_rtw_florian_07.transform.localEulerAngles = new Vector3 (0f,180,0f);
 		}
-		if (alarmierte_fahrzeuge[7] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_8] == true)
 		{
 			ai_fahrzeug_naw_florian_08.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_naw_florian_08.GetComponent<VehiclePlayer>().enabled = false;
@@ -201,7 +201,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_naw_florian_08.transform.position = new Vector3 (227.6256f, 0f, 105.2535f);
 			ai_fahrzeug_naw_florian_08.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[8] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_9] == true)
 		{
 			ai_fahrzeug_panther_florian_09.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_panther_florian_09.GetComponent<VehiclePlayer>().enabled = false;
@@ -212,7 +212,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_panther_florian_09.transform.position = new Vector3 (235.0176f, 0f, 103.4597f);
 			ai_fahrzeug_panther_florian_09.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[9] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_10] == true)
 		{
 			ai_fahrzeug_panther_florian_10.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_panther_florian_10.GetComponent<VehiclePlayer>().enabled = false;
@@ -223,7 +223,7 @@ public partial class MainCode : MonoBehaviour
 			ai_fahrzeug_panther_florian_10.transform.position = new Vector3 (241.2325f, 0f, 103.4485f);
 			ai_fahrzeug_panther_florian_10.transform.localEulerAngles = new Vector3 (0f,180,0f);			
 		}
-		if (alarmierte_fahrzeuge[10] == true)
+		if (alarmierte_fahrzeuge[FLORIAN_11] == true)
 		{
 			ai_fahrzeug_panther_florian_11.GetComponent<VehiclePlayer>().autoplay = false;
 			ai_fahrzeug_panther_florian_11.GetComponent<VehiclePlayer>().enabled = false;
