@@ -41,13 +41,10 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 	// Variablen Blinktakt
 	float blink_takt_warnleuchte;
 	float blink_takt_blinker;
-	/// <summary>
-	/// The blaulicht-named phase fields drive the side warning lights here.
-	/// </summary>
 	bool blink_takt_status_blinker;
-	bool blink_takt_status_blaulicht_links;
-	bool blink_takt_status_blaulicht_rechts;
-	int blink_takt_blaulicht_count;
+	bool blink_takt_status_warnleuchte_seite1;
+	bool blink_takt_status_warnleuchte_seite2;
+	int blink_takt_warnleuchte_count;
 
 	Light spotlight_scheinwerfer_links;
 	Light spotlight_scheinwerfer_rechts;
@@ -68,9 +65,9 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 		blink_takt_warnleuchte = 0;
 		blink_takt_blinker = 0;
 		blink_takt_status_blinker = false;
-		blink_takt_status_blaulicht_links = false;
-		blink_takt_status_blaulicht_rechts = false;
-		blink_takt_blaulicht_count = 0;
+		blink_takt_status_warnleuchte_seite1 = false;
+		blink_takt_status_warnleuchte_seite2 = false;
+		blink_takt_warnleuchte_count = 0;
 
 		spotlight_scheinwerfer_links = transform.Find("spotlight_scheinwerfer_links").GetComponent<Light>();
 		spotlight_scheinwerfer_rechts = transform.Find("spotlight_scheinwerfer_rechts").GetComponent<Light>();
@@ -112,35 +109,35 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 		{
 			blink_takt_warnleuchte = 0;
 			
-			blink_takt_blaulicht_count += 1;
-			if(blink_takt_blaulicht_count >= 8)
-				blink_takt_blaulicht_count = 0;
+			blink_takt_warnleuchte_count += 1;
+			if(blink_takt_warnleuchte_count >= 8)
+				blink_takt_warnleuchte_count = 0;
 				
-			if(blink_takt_blaulicht_count < 4)
+			if(blink_takt_warnleuchte_count < 4)
 			{
-				if( (blink_takt_blaulicht_count%2) == 0)
+				if( (blink_takt_warnleuchte_count%2) == 0)
 				{
-					blink_takt_status_blaulicht_links = false;
+					blink_takt_status_warnleuchte_seite1 = false;
 				} else {
-					blink_takt_status_blaulicht_links = true;
+					blink_takt_status_warnleuchte_seite1 = true;
 				}
-				blink_takt_status_blaulicht_rechts = false;
+				blink_takt_status_warnleuchte_seite2 = false;
 			} else {
-				if( (blink_takt_blaulicht_count%2) == 0)
+				if( (blink_takt_warnleuchte_count%2) == 0)
 				{
-					blink_takt_status_blaulicht_rechts = false;
+					blink_takt_status_warnleuchte_seite2 = false;
 				} else {
-					blink_takt_status_blaulicht_rechts = true;
+					blink_takt_status_warnleuchte_seite2 = true;
 				}
-				blink_takt_status_blaulicht_links = false;
+				blink_takt_status_warnleuchte_seite1 = false;
 			}
 		}
 		
 		// interne Statuse setzen
-		int k=visky_system.time_hour*60+visky_system.time_minutes;
+		int minuten_des_tages=visky_system.time_hour*60+visky_system.time_minutes;
 		// Off only in [off, on), for example from 7:20 up to but not including 20:45. Every other
 		// minute, including the span across midnight, counts as on.
-		if (k>=light_off_minutes && k<light_on_minutes)
+		if (minuten_des_tages>=light_off_minutes && minuten_des_tages<light_on_minutes)
 			scheinwerfer_onoff = false;
 		else
 			scheinwerfer_onoff = true;
@@ -164,14 +161,14 @@ public class Fahrzeug_Beleuchtung_Normale_Fahrzeuge : MonoBehaviour {
 			status_blinker_rechts = false;
 		}
 		
-		if( warnleuchten_onoff && blink_takt_status_blaulicht_links)
+		if( warnleuchten_onoff && blink_takt_status_warnleuchte_seite1)
 		{
 			status_warnleuchte_seite1 = true;
 		} else {
 			status_warnleuchte_seite1 = false;
 		}
 		
-		if( warnleuchten_onoff && blink_takt_status_blaulicht_rechts)
+		if( warnleuchten_onoff && blink_takt_status_warnleuchte_seite2)
 		{
 			status_warnleuchte_seite2 = true;
 		} else {

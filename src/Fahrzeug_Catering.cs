@@ -240,7 +240,7 @@ public class Fahrzeug_Catering : MonoBehaviour
 
 	private void Update()
 	{
-		float einlenkwinkel = 0f;
+		float lenkeingabe = 0f;
 		float speedInput = 0f;
 		float v_entfernung;		
 
@@ -284,13 +284,13 @@ public class Fahrzeug_Catering : MonoBehaviour
 		// Steuereingaben zum Fahrzeug filtern
 		if(inputEnabled==true)
 		{
-			einlenkwinkel = Input.GetAxis("Horizontal");
+			lenkeingabe = Input.GetAxis("Horizontal");
 			speedInput = Input.GetAxis("Vertical");
 		}
 
 		// Steering narrows with speed: 30° at rest, 10° at maxSpeed. At 10 m/s, speed=100,
 		// t=1-100/400=0.75, giving 25°.
-		steer = einlenkwinkel * Mathf.Lerp(minSteerAngle, maxSteerAngle, 1.0f-(speed / (maxSpeed*maxSpeed)));
+		steer = lenkeingabe * Mathf.Lerp(minSteerAngle, maxSteerAngle, 1.0f-(speed / (maxSpeed*maxSpeed)));
 
 		// No throttle means full braking, so the vehicle stops by itself when the key is released.
 		if(speedInput==0)

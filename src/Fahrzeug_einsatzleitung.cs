@@ -402,15 +402,14 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 		}
 	
 	void Update () {
-		float breaking = 0.0f, acceleration = 0.0f;
+		float torqueInput = 0.0f, steerInput = 0.0f;
 		GameGlobals.fahrzeug_speed = speed;     
 
 
 		if (inputEnabled && !GameGlobals.kraftstofftank_leer) {
-			// The horizontal axis drives steering and the vertical axis drives throttle and brake,
-			// despite the local names acceleration and breaking.
-			acceleration = Input.GetAxis("Horizontal");
-			breaking = Input.GetAxis("Vertical");
+			// The horizontal axis drives steering and the vertical axis drives throttle and brake.
+			steerInput = Input.GetAxis("Horizontal");
+			torqueInput = Input.GetAxis("Vertical");
 			}
 
 		////////RESET VEHICLE///////////
@@ -433,11 +432,11 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 		// Steering range shrinks as the vehicle gets faster: at rest the wheels may turn to
 		// maxSteerAngle (30), at the speed cap only to minSteerAngle (10). Above the cap the lerp
 		// factor goes negative and Mathf.Lerp clamps it to minSteerAngle.
-		steer = acceleration * Mathf.Lerp(minSteerAngle, maxSteerAngle, 1-(speed/(maxSpeed*maxSpeed)));
+		steer = steerInput * Mathf.Lerp(minSteerAngle, maxSteerAngle, 1-(speed/(maxSpeed*maxSpeed)));
 		
 		// With no vertical input the brakes hold at full torque, so the vehicle stops on its own
 		// instead of rolling.
-		if (breaking == 0.0f) { //KEIN GAS UND KEIN BREMSEN
+		if (torqueInput == 0.0f) { //KEIN GAS UND KEIN BREMSEN
 			brakeTorque = maxBrakeTorque;
 			}
 		else { //GAS ODER BREMSEN
@@ -446,24 +445,24 @@ private float achse1_reifen_links_angle, achse1_reifen_rechts_angle;
 			// Pressing against the current direction of travel brakes first; only once squared
 			// speed falls below DIRECTION_CHANGE_THRESHOLD does the direction flag flip, so the
 			// next frame's input drives the other way.
-			if (backwards == true & breaking > 0.0f) {
+			if (backwards == true & torqueInput > 0.0f) {
 				brakeTorque = maxBrakeTorque;
 				if (speed < DIRECTION_CHANGE_THRESHOLD) {backwards = false;}
 				}
 			
-			if (backwards == false & breaking < 0.0f) {
+			if (backwards == false & torqueInput < 0.0f) {
 				brakeTorque = maxBrakeTorque;
 				if(speed < DIRECTION_CHANGE_THRESHOLD) {backwards = true;}
 				}	
 			}
 
-		motorTorque = breaking * maxMotorTorque;
+		motorTorque = torqueInput * maxMotorTorque;
 		// A ground_slow_down of 4 removes all motor torque and 2 halves it; values above 4 would
 		// reverse the torque.
 		motorTorque *= 1 - GameGlobals.ground_slow_down/4.0f;
 				
 		//Bremslichter etc:
-		if (brakeTorque > 0.0f & breaking != 0.0f & speed > DIRECTION_CHANGE_THRESHOLD) {
+		if (brakeTorque > 0.0f & torqueInput != 0.0f & speed > DIRECTION_CHANGE_THRESHOLD) {
 			fahrzeug_beleuchtungsscript.bremslichter_onoff = true;
 			}
 		else {

@@ -51,15 +51,15 @@ public class LOD : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		float a = (obj_xpos - GameGlobals.viewport_xpos) * (obj_xpos - GameGlobals.viewport_xpos) 
+		float distance = (obj_xpos - GameGlobals.viewport_xpos) * (obj_xpos - GameGlobals.viewport_xpos) 
                 + (obj_zpos - GameGlobals.viewport_zpos) * (obj_zpos - GameGlobals.viewport_zpos);
 
         if (show_distance == true) {
-            Debug.Log("distance:" + Mathf.Sqrt(a));
+            Debug.Log("distance:" + Mathf.Sqrt(distance));
         }
 
         // The renderer is only touched when visibility flips, not every frame.
-        if (a >= dist_near_quad && a < dist_far_quad) {
+        if (distance >= dist_near_quad && distance < dist_far_quad) {
 			if (last_frame_status == false) {
                 obj_renderer.enabled = true;
                 last_frame_status = true;

@@ -1423,13 +1423,12 @@ public class MainMenu : MonoBehaviour {
 		float rectWidth = 1200.0f;
 		float rectHeight = 840.0f;
 		
-		float rectStartX = 40.0f;
-		// Despite the name, this is the horizontal offset that centres the box, (1600 - 1200) / 2
-		// = 200. rectStartX holds the vertical offset.
-		float rectStartY = (MainMenu.GUI_WIDTH - rectWidth) / 2.0f;
+		float rectStartY = 40.0f;
+		// Centres the box horizontally, (1600 - 1200) / 2 = 200.
+		float rectStartX = (MainMenu.GUI_WIDTH - rectWidth) / 2.0f;
 
-		GUI.Box(new Rect(rectStartY, rectStartX, rectWidth, rectHeight), string.Empty);
-		GUI.BeginGroup(new Rect(rectStartY, rectStartX, rectWidth, rectHeight));
+		GUI.Box(new Rect(rectStartX, rectStartY, rectWidth, rectHeight), string.Empty);
+		GUI.BeginGroup(new Rect(rectStartX, rectStartY, rectWidth, rectHeight));
 		
 		// Section 1
 		GUI.Label(new Rect(20.0f, 40.0f, rectWidth - 40.0f, 48.0f), m_textManager.GetText("ID_CREDITS_01"), textStyle1);

@@ -30,7 +30,7 @@ public class TuerMotion : MonoBehaviour
 
     void Update()
     {
-		bool tuere_soll_public_max_aufmachen = false;
+		bool tuere_soll_aufmachen = false;
 		// Abstand zur Mitte der Tür berechnen:
 		float xdist = Mathf.Abs( GameGlobals.viewport_xpos-this.tuere_center.transform.position.x);
 		float zdist = Mathf.Abs( GameGlobals.viewport_zpos-this.tuere_center.transform.position.z);
@@ -39,11 +39,11 @@ public class TuerMotion : MonoBehaviour
 		// Squared distance: player radius about 1.73 units, and within 1 unit of height so people
 		// on another floor do not trigger it.
 		if( dst<3 && ydist<1) {
-			tuere_soll_public_max_aufmachen = true;
+			tuere_soll_aufmachen = true;
 		}
 		// Stops scanning as soon as one reason to open is found; null slots in the character list
 		// are skipped.
-		for( int i=0; (i<GameGlobals.ai_character_count) && (!tuere_soll_public_max_aufmachen); i++) {
+		for( int i=0; (i<GameGlobals.ai_character_count) && (!tuere_soll_aufmachen); i++) {
 			if( GameGlobals.ai_character_list[ i] != null) {
 				float obj_x = GameGlobals.ai_character_list[ i].transform.position.x;
 				float obj_y = GameGlobals.ai_character_list[ i].transform.position.y;
@@ -55,11 +55,11 @@ public class TuerMotion : MonoBehaviour
 				// Tighter radius for computer-driven people, about 1.3 units, but a looser 1.5
 				// height tolerance.
 				if( dst<1.7f && ydist<1.5f) {
-					tuere_soll_public_max_aufmachen = true;
+					tuere_soll_aufmachen = true;
 				}
 			}
 		}
-		if( tuere_soll_public_max_aufmachen) {
+		if( tuere_soll_aufmachen) {
 			// Opening starts only from fully closed; if someone steps in during closing (state 2),
 			// the door finishes closing first and reopens on a later frame.
 			if( this.tuere_status==0) {

@@ -67,20 +67,19 @@ public class VehicleExit : MonoBehaviour
 		// 0.5 and 1.5 units.
 		RaycastHit[] hits = Physics.CapsuleCastAll(p1, p2, playerRadius, -transform.right, sweepDistance);
 
-		// Despite its name, bClear is true when a blocking hit was found; trigger colliders do not
-		// block.
-		bool bClear = hits.Length > 0;
+		// Trigger colliders do not block.
+		bool bBlocked = hits.Length > 0;
 
-		if(bClear)
+		if(bBlocked)
 		{
-			bClear = false;
+			bBlocked = false;
 			for (int hitTi = 0; hitTi < hits.Length; hitTi++)
             {
 				RaycastHit hit = hits[ hitTi];
 				if( !hit.collider.isTrigger) {
 					int hit_id = hit.transform.root.gameObject.GetInstanceID();
 					if( fahrzeug_id != hit_id) {
-						bClear = true;
+						bBlocked = true;
 						break;
 					}
 				}
@@ -88,7 +87,7 @@ public class VehicleExit : MonoBehaviour
 		}
 		
 		
-		if(!bClear)
+		if(!bBlocked)
 		{
 			position = transform.position - sweepDistance * transform.right;
 			// Keeps only the yaw, so the player stands upright even if the vehicle is tilted.
@@ -96,7 +95,7 @@ public class VehicleExit : MonoBehaviour
 		}
 
 		// Success when we didn't hit any objects
-		return !bClear;
+		return !bBlocked;
 	}
 
 	bool CheckRight(ref Vector3 position, ref Quaternion rotation)
@@ -108,31 +107,31 @@ public class VehicleExit : MonoBehaviour
 		
 		RaycastHit[] hits = Physics.CapsuleCastAll(p1, p2, playerRadius, transform.right, sweepDistance);
 		
-		bool bClear = hits.Length > 0;
+		bool bBlocked = hits.Length > 0;
 
-		if(bClear)
+		if(bBlocked)
 		{
-			bClear = false;
+			bBlocked = false;
 			for (int hitTi = 0; hitTi < hits.Length; hitTi++)
             {
 				RaycastHit hit = hits[ hitTi];
 				if( !hit.collider.isTrigger) {
 					int hit_id = hit.transform.root.gameObject.GetInstanceID();
 					if( fahrzeug_id != hit_id) {
-						bClear = true;
+						bBlocked = true;
 						break;
 					}
 				}
 			}
 		}
 
-		if(!bClear)
+		if(!bBlocked)
 		{
 			position = transform.position + sweepDistance * transform.right;
 			rotation = Quaternion.AngleAxis(transform.eulerAngles.y, Vector3.up);
 		}
 		
 		// Success when we didn't hit any objects
-		return !bClear;
+		return !bBlocked;
 	}
 }

@@ -113,25 +113,25 @@ public class VehicleInsideCamera : MonoBehaviour
 
     void ApplyTransform()
     {
-        Vector3 localPosition;
-        Quaternion localRotation;
+        Vector3 mountPosition;
+        Quaternion mountRotation;
 
         // Without a mount the camera falls back to the world origin with no rotation instead of
         // failing.
         if (m_parent != null)
         {
-            localPosition = m_parent.position;
-            localRotation = m_parent.rotation;
+            mountPosition = m_parent.position;
+            mountRotation = m_parent.rotation;
         }
         else
         {
-            localPosition = Vector3.zero;
-            localRotation = Quaternion.identity;
+            mountPosition = Vector3.zero;
+            mountRotation = Quaternion.identity;
         }
 
-        transform.position = localPosition;
+        transform.position = mountPosition;
         // Yaw is applied in world space around the vertical axis, pitch in the mount's local
         // space, so pitch always tilts relative to the vehicle rather than the world.
-        transform.rotation = Quaternion.AngleAxis(m_angleY, Vector3.up) * localRotation * Quaternion.AngleAxis(m_angleX, Vector3.right);
+        transform.rotation = Quaternion.AngleAxis(m_angleY, Vector3.up) * mountRotation * Quaternion.AngleAxis(m_angleX, Vector3.right);
     }
 }
