@@ -671,13 +671,13 @@ public class Fahrzeug_TLF: MonoBehaviour {
         distance_to_fuelpoint_04 = Mathf.Sqrt((transform.position.x - zapfsaeule_04.transform.position.x) * (transform.position.x - zapfsaeule_04.transform.position.x) + (transform.position.z - zapfsaeule_04.transform.position.z) * (transform.position.z - zapfsaeule_04.transform.position.z));
 
         // This flag is true while the tank is below its maximum. Refuelling is offered only then.
-        bool is_tank_full = false;
+        bool allow_refuel = false;
 
         if (florian == Florian_ID.FLORIAN_3)
         {
             if (GameGlobals.florian3_tankstand < GameGlobals.florian3_tankstand_max)
             {
-                is_tank_full = true;
+                allow_refuel = true;
             }
         }
 
@@ -685,7 +685,7 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             if (GameGlobals.florian4_tankstand < GameGlobals.florian4_tankstand_max)
             {
-                is_tank_full = true;
+                allow_refuel = true;
             }
         }
 
@@ -693,7 +693,7 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             if (GameGlobals.florian5_tankstand < GameGlobals.florian5_tankstand_max)
             {
-                is_tank_full = true;
+                allow_refuel = true;
             }
         }
 
@@ -701,13 +701,13 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             if (GameGlobals.florian6_tankstand < GameGlobals.florian6_tankstand_max)
             {
-                is_tank_full = true;
+                allow_refuel = true;
             }
         }
 
 
         // Any one of the four pumps is enough.
-        if ((distance_to_fuelpoint_01 < 5f || distance_to_fuelpoint_02 < 5f || distance_to_fuelpoint_03 < 5f || distance_to_fuelpoint_04 < 5f) && is_tank_full != false)
+        if ((distance_to_fuelpoint_01 < 5f || distance_to_fuelpoint_02 < 5f || distance_to_fuelpoint_03 < 5f || distance_to_fuelpoint_04 < 5f) && allow_refuel != false)
         {
             message_display.draw_message_fuel_fill_up = true;
 
@@ -766,13 +766,13 @@ public class Fahrzeug_TLF: MonoBehaviour {
         distance_to_wasserstation = Mathf.Sqrt((transform.position.x - wasserfuellstation.transform.position.x) * (transform.position.x - wasserfuellstation.transform.position.x) + (transform.position.z - wasserfuellstation.transform.position.z) * (transform.position.z - wasserfuellstation.transform.position.z));
 
         // As with fuel, this is true while the water level is below its maximum.
-        bool is_wassertank_full = false;
+        bool allow_water_refill = false;
 
         if (florian == Florian_ID.FLORIAN_3)
         {
             if (GameGlobals.florian3_wasserfuellstand < GameGlobals.florian3_wasserfuellstand_max)
             {
-                is_wassertank_full = true;
+                allow_water_refill = true;
             }
         }
 
@@ -780,7 +780,7 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             if (GameGlobals.florian4_wasserfuellstand < GameGlobals.florian4_wasserfuellstand_max)
             {
-                is_wassertank_full = true;
+                allow_water_refill = true;
             }
         }
 
@@ -788,7 +788,7 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             if (GameGlobals.florian5_wasserfuellstand < GameGlobals.florian5_wasserfuellstand_max)
             {
-                is_wassertank_full = true;
+                allow_water_refill = true;
             }
         }
 
@@ -796,11 +796,11 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             if (GameGlobals.florian6_wasserfuellstand < GameGlobals.florian6_wasserfuellstand_max)
             {
-                is_wassertank_full = true;
+                allow_water_refill = true;
             }
         }
 
-        if (distance_to_wasserstation < 5f && is_wassertank_full != false)
+        if (distance_to_wasserstation < 5f && allow_water_refill != false)
         {
             message_display.draw_message_water_fill_up = true;
 
@@ -883,12 +883,12 @@ public class Fahrzeug_TLF: MonoBehaviour {
         {
             // This local shadows the inherited rigidbody property used in FixedUpdate.
             Rigidbody rigidbody = gameObject.GetComponent<Rigidbody>();
-            float torque = 5f * rigidbody.mass;
-            float force = 10f * rigidbody.mass;
+            float impulse_up = 5f * rigidbody.mass;
+            float impulse_back = 10f * rigidbody.mass;
 
             // One impulse scaled by mass pushes the vehicle up and backwards. Scaling by mass
             // gives the same velocity change whatever its weight: 5 up and 10 back.
-            rigidbody.AddForce(torque * transform.up - force * transform.forward, ForceMode.Impulse);
+            rigidbody.AddForce(impulse_up * transform.up - impulse_back * transform.forward, ForceMode.Impulse);
         }
 
         // With an empty tank and squared speed under 0.5, this returns early. Steering, torque,
@@ -958,19 +958,19 @@ public class Fahrzeug_TLF: MonoBehaviour {
             fahrzeug_beleuchtungsscript.rueckfahrscheinwerfer_onoff = false;
 
         // animate wheels according to their values and apply displacements for better traction
-        float kugel_radumfang = (6f*Time.deltaTime);
+        float rpm_to_degrees = (6f*Time.deltaTime);
 
-        achse2_reifen_links.Rotate(achse2_wheel_collider_links.rpm * kugel_radumfang, 0.0f, 0.0f, Space.Self);
-        achse2_reifen_rechts.Rotate(achse2_wheel_collider_rechts.rpm * kugel_radumfang, 0.0f, 0.0f, Space.Self);
+        achse2_reifen_links.Rotate(achse2_wheel_collider_links.rpm * rpm_to_degrees, 0.0f, 0.0f, Space.Self);
+        achse2_reifen_rechts.Rotate(achse2_wheel_collider_rechts.rpm * rpm_to_degrees, 0.0f, 0.0f, Space.Self);
 
         // The front wheels are rebuilt each frame from the steer angle plus an accumulated roll
         // angle, instead of being rotated. This keeps the steer angle from adding up frame after
         // frame.
         achse1_reifen_links.rotation = Quaternion.AngleAxis(steer, transform.up) * Quaternion.AngleAxis(achse1_reifen_links_angle, transform.right) * transform.rotation;
-        achse1_reifen_links_angle += achse1_wheel_collider_links.rpm * kugel_radumfang;
+        achse1_reifen_links_angle += achse1_wheel_collider_links.rpm * rpm_to_degrees;
 
         achse1_reifen_rechts.rotation = Quaternion.AngleAxis(steer, transform.up) * Quaternion.AngleAxis(achse1_reifen_rechts_angle, transform.right) * transform.rotation;
-        achse1_reifen_rechts_angle += achse1_wheel_collider_rechts.rpm * kugel_radumfang;
+        achse1_reifen_rechts_angle += achse1_wheel_collider_rechts.rpm * rpm_to_degrees;
 
         AdjustWheelHeight(achse1_reifen_links, achse1_wheel_collider_links);
         AdjustWheelHeight(achse1_reifen_rechts, achse1_wheel_collider_rechts);

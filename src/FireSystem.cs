@@ -473,7 +473,7 @@ public class FireSystem : MonoBehaviour
         {
 			if (child.name == "fire")
 			{
-				FireTextureAnimator temp_speed_calc;
+				FireTextureAnimator temp_animator;
 				switch(UnityEngine.Random.Range(0,4) )
 				{
 					case 0: 
@@ -489,10 +489,10 @@ public class FireSystem : MonoBehaviour
 						fire_object[fireplanes_active] = (GameObject)Instantiate(fireplane_04);
 						break;
 				}
-				temp_speed_calc = fire_object[fireplanes_active].GetComponent<FireTextureAnimator>();
+				temp_animator = fire_object[fireplanes_active].GetComponent<FireTextureAnimator>();
 				// The animation speed is randomised to between 10 and 20 so that neighbouring
 				// flames do not flicker in sync.
-				temp_speed_calc.speed = 10.0f + UnityEngine.Random.Range(0.0f,10.0f);
+				temp_animator.speed = 10.0f + UnityEngine.Random.Range(0.0f,10.0f);
                 fire_xpos[fireplanes_active] = child.transform.localPosition.x;
                 fire_ypos[fireplanes_active] = child.transform.localPosition.y;
                 fire_zpos[fireplanes_active] = child.transform.localPosition.z;
@@ -565,10 +565,10 @@ public class FireSystem : MonoBehaviour
                 watersmoke_object[i].transform.parent = gameObject.transform;
                 // Fire positions are stored in fire_source local space. Steam particles are moved
                 // in world space, so the position is converted here.
-                Vector3 a = fire_source.transform.TransformPoint(new Vector3(fire_xpos[fire_index],fire_ypos[fire_index],fire_zpos[fire_index]));
-                watersmoke_xpos[i] = a.x;
-                watersmoke_ypos[i] = a.y;
-                watersmoke_zpos[i] = a.z;
+                Vector3 world_pos = fire_source.transform.TransformPoint(new Vector3(fire_xpos[fire_index],fire_ypos[fire_index],fire_zpos[fire_index]));
+                watersmoke_xpos[i] = world_pos.x;
+                watersmoke_ypos[i] = world_pos.y;
+                watersmoke_zpos[i] = world_pos.z;
                 // The puff starts at half the fire's size. A fire of size 0 gives a puff that
                 // starts at 0 and grows by 1 per second in Update.
                 watersmoke_size[i] = fire_size[fire_index] / 2.0f;

@@ -296,8 +296,8 @@ public class GameControlAirport : MonoBehaviour {
 			int findex = randoms[i];
 			int spawn = UnityEngine.Random.Range(1, 3); // 1-2
 			string fName = flugzeugNamen[findex];
-			string AnflugCanvas = "AI_Flugzeuge_Anflug_" + spawn.ToString("00") + "/" + fName + "_anflug";
-			string AbflugCanvas = "AI_Flugzeuge_Abflug_" + spawn.ToString("00") + "/" + fName + "_abflug";
+			string anflugPath = "AI_Flugzeuge_Anflug_" + spawn.ToString("00") + "/" + fName + "_anflug";
+			string abflugPath = "AI_Flugzeuge_Abflug_" + spawn.ToString("00") + "/" + fName + "_abflug";
 
 			/* Analyse object name */
 			// types
@@ -331,12 +331,12 @@ public class GameControlAirport : MonoBehaviour {
 			}
 
 			// has lüfter drölf?
-			a.luefterVorne = FindRecursively(ai_flugzeuge.transform.Find(AnflugCanvas), "fahrwerk_luefer_refpos_vorne");
-			a.luefterHintenLinks = FindRecursively(ai_flugzeuge.transform.Find(AnflugCanvas), "fahrwerk_luefer_refpos_hinten_links");
-			a.luefterHintenRechts = FindRecursively(ai_flugzeuge.transform.Find(AnflugCanvas), "fahrwerk_luefer_refpos_hinten_rechts");
+			a.luefterVorne = FindRecursively(ai_flugzeuge.transform.Find(anflugPath), "fahrwerk_luefer_refpos_vorne");
+			a.luefterHintenLinks = FindRecursively(ai_flugzeuge.transform.Find(anflugPath), "fahrwerk_luefer_refpos_hinten_links");
+			a.luefterHintenRechts = FindRecursively(ai_flugzeuge.transform.Find(anflugPath), "fahrwerk_luefer_refpos_hinten_rechts");
 
 			// Anflug
-			a.anflugGO = ai_flugzeuge.transform.Find(AnflugCanvas).gameObject;
+			a.anflugGO = ai_flugzeuge.transform.Find(anflugPath).gameObject;
 			// The object is activated so components can be fetched, then deactivated until its
 			// approach starts.
 			a.anflugGO.SetActiveRecursively(true);
@@ -346,7 +346,7 @@ public class GameControlAirport : MonoBehaviour {
 
 			// Abflug
 			if (!a.notlandung) {
-				a.abflugGO = ai_flugzeuge.transform.Find(AbflugCanvas).gameObject;
+				a.abflugGO = ai_flugzeuge.transform.Find(abflugPath).gameObject;
 				a.abflugPlayerAusparken = a.abflugGO.GetComponent<FlugzeugPlayer>();
 			}
 
@@ -369,25 +369,25 @@ public class GameControlAirport : MonoBehaviour {
 
 			// "06" and "24" are two-character suffixes; the others are three characters and are
 			// compared without case, so "14l" matches "14L".
-			string fName_last2 = fName.Substring(fName.Length - 2, 2);
-			if (String.Compare(fName_last2, "06", true) == 0) {
+			string fName_suffix = fName.Substring(fName.Length - 2, 2);
+			if (String.Compare(fName_suffix, "06", true) == 0) {
 				a.anflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_24;
 				a.abflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_06;
-			} else if (String.Compare(fName_last2, "24", true) == 0) {
+			} else if (String.Compare(fName_suffix, "24", true) == 0) {
 				a.anflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_06;
 				a.abflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_24;
 			} else {
-				fName_last2 = fName.Substring(fName.Length - 3, 3);
-				if (String.Compare(fName_last2, "14L", true) == 0) {
+				fName_suffix = fName.Substring(fName.Length - 3, 3);
+				if (String.Compare(fName_suffix, "14L", true) == 0) {
 					a.anflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_32R;
 					a.abflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_14L;
-				} else if (String.Compare(fName_last2, "14R", true) == 0) {
+				} else if (String.Compare(fName_suffix, "14R", true) == 0) {
 					a.anflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_32L;
 					a.abflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_14R;
-				} else if (String.Compare(fName_last2, "32L", true) == 0) {
+				} else if (String.Compare(fName_suffix, "32L", true) == 0) {
 					a.anflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_14R;
 					a.abflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_32L;
-				} else if (String.Compare(fName_last2, "32R", true) == 0) {
+				} else if (String.Compare(fName_suffix, "32R", true) == 0) {
 					a.anflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_14L;
 					a.abflugUnfallort = GameGlobals.UNFALLORT.ROLLFELD_32R;
 				}

@@ -470,10 +470,9 @@ void switch_player_mode(GameGlobals.Player_Mode new_player_mode)
             bool rechts_found = false;
 
             Vector3 frontCoor = new Vector3(GameGlobals.fahrwerk_vorne_xpos, 0, GameGlobals.fahrwerk_vorne_zpos);
-            // Despite its name, backCoor holds the left gear position. Only x and z are set, so
-            // the distance is measured against ground level y = 0 and depends on the camera's
-            // height too.
-            Vector3 backCoor = new Vector3(GameGlobals.fahrwerk_links_xpos, 0, GameGlobals.fahrwerk_links_zpos);
+            // Only x and z are set, so the distance is measured against ground level y = 0 and
+            // depends on the camera's height too.
+            Vector3 leftCoor = new Vector3(GameGlobals.fahrwerk_links_xpos, 0, GameGlobals.fahrwerk_links_zpos);
             Vector3 rightCoor = new Vector3(GameGlobals.fahrwerk_rechts_xpos, 0, GameGlobals.fahrwerk_rechts_zpos);
 
             // A fan counts as placeable only within 3 units of a gear that has no fan yet, so each
@@ -483,7 +482,7 @@ void switch_player_mode(GameGlobals.Player_Mode new_player_mode)
                 vorne_found = true;
             }
 
-            if (Vector3.Distance(main_camera.transform.position, backCoor) < 3.0f && GameGlobals.luefter_links_placed == false)
+            if (Vector3.Distance(main_camera.transform.position, leftCoor) < 3.0f && GameGlobals.luefter_links_placed == false)
             {
                 links_found = true;
             }
@@ -559,7 +558,7 @@ void switch_player_mode(GameGlobals.Player_Mode new_player_mode)
         if (GameGlobals.alarm_grosseinsatz == false && GameGlobals.alarm_unterstuetzende_fahrzeuge == false) return true;
         
         int i;
-        bool vehicle_still_running = false;
+        bool character_still_walking = false;
 
         // Slots below 10 are skipped and the loop never touches them. The alarm crew starts at
         // slot 10, and alarm_character_florian_id is indexed from zero by i - 10, so slot 10 maps
@@ -698,13 +697,13 @@ void switch_player_mode(GameGlobals.Player_Mode new_player_mode)
                 {
                     // Any character still walking keeps the alarm running. Vehicles whose crew has
                     // already arrived have started regardless.
-                    vehicle_still_running = true;                
+                    character_still_walking = true;                
                 }
             }
         }
 
         //if no one is active anymore, the alarm is over
-        if (vehicle_still_running == false)
+        if (character_still_walking == false)
         {
             // Setting the count back to 10 drops every alarm slot, and the next alarm fills from
             // slot 10 again. This runs only when no non-null character in the range is still

@@ -60,22 +60,22 @@ public partial class MainCode : MonoBehaviour
 			
 			// These are the full world width (5296.6) and depth (5296.6), which are the divisors
 			// that scale a position to a 0..1 fraction of the map.
-			float xmplant = -xmin+xmax;
-			float ymplant = -ymin+ymax;
+			float map_width = -xmin+xmax;
+			float map_depth = -ymin+ymax;
 			
 			int bitmap_width = ground_speed_map.width;
 			int bitmap_height = ground_speed_map.height;
 			
 			// The x offset from the west edge of the map. For example, x = 0 gives 2816.8 out of
 			// 5296.6, so pixx is about 544 on a 1024-wide map.
-			float aControlPointPositionX = -xmin+translate.x;
+			float map_offset_x = -xmin+translate.x;
 			// World z is turned into a row index that grows towards the south: (z - ymin -
-			// ymplant) * -1 equals ymax - z. For example, z = 0 gives 2648.3, which is half of
-			// ymplant, so pixy lands in the middle row.
-			float aControlPointPositionY = ((translate.z + -ymin)-ymplant)*-1f;
+			// map_depth) * -1 equals ymax - z. For example, z = 0 gives 2648.3, which is half of
+			// map_depth, so pixy lands in the middle row.
+			float map_offset_y = ((translate.z + -ymin)-map_depth)*-1f;
 			
-			int pixx = (int)((aControlPointPositionX/xmplant)*bitmap_width);
-			int pixy = (int)((aControlPointPositionY/ymplant)*bitmap_height);
+			int pixx = (int)((map_offset_x/map_width)*bitmap_width);
+			int pixy = (int)((map_offset_y/map_depth)*bitmap_height);
 
 			// The clamp assumes a 1024x1024 map, while the scaling above uses the texture's real
 			// width and height; a map of another size would be sampled with wrong limits.
@@ -369,7 +369,7 @@ public partial class MainCode : MonoBehaviour
 	{
 		bool reached = true;
 		
-		Vector3 aControlPointPosition = new Vector3(GameGlobals.alarm_xpos,0,GameGlobals.alarm_zpos);
+		Vector3 einsatzort_position = new Vector3(GameGlobals.alarm_xpos,0,GameGlobals.alarm_zpos);
 		// Strecke zwischen Einsatzort und Fahrzeug mit Fahrer
 		Vector3 translate;
 		if (GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01)
@@ -419,12 +419,12 @@ public partial class MainCode : MonoBehaviour
 		// einsatzradius nur am anfang sichtbar bis das eigene fahrzeug den ort erreicht hat
 		if (einsatzradius.active == true)
 		{
-			if (Vector3.Distance(aControlPointPosition, translate) > ABSTAND_AUSSCHALTEN)
+			if (Vector3.Distance(einsatzort_position, translate) > ABSTAND_AUSSCHALTEN)
 			{
 				// im fahrzeug inside und outside kann auch von anderen fahrzeugen aus agiert werden
 				if (GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F01 || GameGlobals.player_vehicle_today == GameGlobals.PLAYER_VEHICLE_TODAY.EINSATZLEITUNG_F02)
 				{
-					if (Vector3.Distance(aControlPointPosition, main_camera.transform.position) > ABSTAND_AUSSCHALTEN)
+					if (Vector3.Distance(einsatzort_position, main_camera.transform.position) > ABSTAND_AUSSCHALTEN)
 					{	
 						reached = false;
 					}
@@ -520,9 +520,9 @@ public partial class MainCode : MonoBehaviour
 			// stops.
 			if (tankwagen != null)
 			{
-				Vector3 aControlPointPosition = new Vector3(GameGlobals.viewport_xpos,GameGlobals.viewport_ypos,GameGlobals.viewport_zpos);
+				Vector3 viewer_position = new Vector3(GameGlobals.viewport_xpos,GameGlobals.viewport_ypos,GameGlobals.viewport_zpos);
 				// Strecke zwischen Betrachter und Tankwagen
-				if (Vector3.Distance(aControlPointPosition, tankwagen.transform.position) >= 300f)
+				if (Vector3.Distance(viewer_position, tankwagen.transform.position) >= 300f)
 				{
 					tankwagen.SetActiveRecursively(false);
 					tankwagen = null;

@@ -229,15 +229,15 @@ public class MotionPlayer : MonoBehaviour
 		bool	done;
 		// The name is a Resources path without an extension, and the file must be imported as a
 		// TextAsset for its bytes to be readable.
-		TextAsset	a = Resources.Load(name) as TextAsset;
-		if(a == null)
+		TextAsset	textAsset = Resources.Load(name) as TextAsset;
+		if(textAsset == null)
 			return false;
 		
 		done = true;
 		
 		try
 		{
-			Stream	s = new MemoryStream(a.bytes);
+			Stream	s = new MemoryStream(textAsset.bytes);
 			
 			using(BinaryReader br = new BinaryReader(s))
 			{
@@ -262,7 +262,7 @@ public class MotionPlayer : MonoBehaviour
 				for(int i=0; i<numKeys; ++i)
 				{
 					MotionKey key = new MotionKey();
-					float 	x1, x2, z, angle;
+					float 	axisX, axisY, axisZ, angle;
 					 
 					// Time and position
 					key.time = br.ReadSingle();
@@ -272,13 +272,13 @@ public class MotionPlayer : MonoBehaviour
 					
 					// Rotation
 					angle = br.ReadSingle();
-					x1 = br.ReadSingle();
-					x2 = br.ReadSingle();
-					z = br.ReadSingle();
+					axisX = br.ReadSingle();
+					axisY = br.ReadSingle();
+					axisZ = br.ReadSingle();
 					
 					// The file holds rotation as angle-axis in degrees, the form written by
 					// Quaternion.ToAngleAxis in the recorder.
-					key.rotation = Quaternion.AngleAxis(angle, new Vector3(x1, x2, z));
+					key.rotation = Quaternion.AngleAxis(angle, new Vector3(axisX, axisY, axisZ));
 					
 					// Velocity
 					key.controllerVelocity.x= br.ReadSingle();

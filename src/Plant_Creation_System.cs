@@ -343,11 +343,11 @@ void Update () {
 	float viewport_y_rotation = viewport_camera.transform.rotation.eulerAngles.y;
 
 	// skip the plant handling while the camera is near the X/Z origin
-	float z_abstand;
-	z_abstand = Mathf.Sqrt(viewport_xpos * viewport_xpos + viewport_zpos * viewport_zpos);
+	float abstand_ursprung;
+	abstand_ursprung = Mathf.Sqrt(viewport_xpos * viewport_xpos + viewport_zpos * viewport_zpos);
 	// While the camera is within 700 units of the X/Z origin, nothing is created or destroyed,
 	// existing trees stop turning, and update_frame does not advance.
-	if (z_abstand < 700.0f) 
+	if (abstand_ursprung < 700.0f) 
 	{
 		return;
 	}

@@ -282,23 +282,23 @@ public class VehiclePlayer : MonoBehaviour
                 key.position.x = reader.ReadSingle();
                 key.position.y = reader.ReadSingle();
                 key.position.z = reader.ReadSingle();
-                float rx = reader.ReadSingle();
+                float angle = reader.ReadSingle();
                 Vector3 axis;
                 axis.x = reader.ReadSingle();
                 axis.y = reader.ReadSingle();
                 axis.z = reader.ReadSingle();
                 // Quaternion.AngleAxis takes the angle in degrees.
-                key.rotation = Quaternion.AngleAxis(rx, axis);
+                key.rotation = Quaternion.AngleAxis(angle, axis);
                 for (int w = 0; w < wheelCount; w++)
                 {
                     key.wheelPosition[w].x = reader.ReadSingle();
                     key.wheelPosition[w].y = reader.ReadSingle();
                     key.wheelPosition[w].z = reader.ReadSingle();
-                    rx = reader.ReadSingle();
+                    angle = reader.ReadSingle();
                     axis.x = reader.ReadSingle();
                     axis.y = reader.ReadSingle();
                     axis.z = reader.ReadSingle();
-                    key.wheelRotation[w] = Quaternion.AngleAxis(rx, axis);
+                    key.wheelRotation[w] = Quaternion.AngleAxis(angle, axis);
                 }
                 key.motorSound = reader.ReadByte();
                 key.motorSoundPitch = reader.ReadSingle();
